@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Relation table indexed by fraction enum value, loaded from Resources or created empty.
+/// </summary>
+public class FractionMap : ScriptableObject
+{
+	private static FractionMap instance;
+
+	public int[,] fractions;
+
+    private FractionMap() { }
+
+	public static FractionMap Instance
+	{
+		get
+		{
+			if (instance == null)
+				instance = Resources.Load<FractionMap>("FractionMap");
+
+            if (instance == null)
+                instance = FractionMap.CreateInstance<FractionMap>();
+
+			int maxFraction = System.Enum.GetNames(typeof(NPCFraction)).Length;
+
+			// The table is resized to the enum's member count, e.g. 3 fractions give a 3x3 table;
+			// resizing discards all stored relations.
+			if(instance.fractions == null || instance.fractions.GetLength(0) != maxFraction)
+				instance.fractions = new int[maxFraction, maxFraction];
+
+			return instance;
+		}
+	}
+
+	void Awake()
+	{
+	}
+
+	public int GetRelation(NPCFraction a, NPCFraction b)
+	{
+		return fractions[(int)a, (int)b];
+	}
+
+	public void SetRelation(NPCFraction a, NPCFraction b, int relation)
+	{
+		fractions[(int)a, (int)b] = relation;
+	}
+}

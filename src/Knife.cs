@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses MeeleeWeapon's forward raycast attack unchanged.
+/// </summary>
+public class Knife : MeeleeWeapon {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// All behaviour comes from ThrowingWeapon.
+/// </summary>
+public class MolotovCocktail : ThrowingWeapon {
+
+}

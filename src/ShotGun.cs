@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Same single-ray shot as RangedWeapon.
+/// </summary>
+public class ShotGun : RangedWeapon {
+}
