@@ -14,6 +14,7 @@ public class CharSitInCarController : MonoBehaviour{
             // Setting a car also caches the root rigidbody; assigning null throws here, since
             // .transform is read on it.
             _carRigidbody = _currentCar.transform.root.GetComponent<Rigidbody>();
+            if (_vehicle) _vehicle = _carRigidbody.GetComponent<GTAVehicleAdapter>();
         }
     }
 
@@ -26,14 +27,16 @@ public class CharSitInCarController : MonoBehaviour{
 	/// destroys itself).
 	/// </summary>
 	private int _curState;
+
+	public enum StateEnum { GoingToCar, SitingDown, Siting, GettingOut, Out }
 	private float _lerpPosToSeat = 1;
 	private GTAVehicleAdapter _vehicle;
 	private bool _extreamMode;
 	private CarInteractiveDoor _doorForEnter;
 
-	public int CurState
+	public StateEnum CurState
 	{
-		get { return _curState; }
+		get { return (StateEnum)_curState; }
 	}
 
 	public GTAVehicleAdapter Vehicle
@@ -54,7 +57,7 @@ public class CharSitInCarController : MonoBehaviour{
         _vehicle = null;
 		// Only a seated character can exit; the vehicle reference is cleared even when this
 		// returns early.
-		if (CurState != 2)
+		if (CurState != StateEnum.Siting)
 			return;
 		SwitchCloth();
 		if (!CurrentCar.IsCharVisible)

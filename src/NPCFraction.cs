@@ -1,0 +1,5 @@
+public enum NPCFraction
+{
+	StandartNPC,
+	Bandit
+}
