@@ -26,10 +26,9 @@ public class TargetImage : MonoBehaviour
     private void Work()
     {
 
-	    // While no player is cached, or the cached one is still active, this only looks the player
-	    // up and returns. The image is updated only after the cached player object becomes
-	    // inactive.
-	    if (_playerPersonal == null || _playerPersonal != null && _playerPersonal.gameObject.activeSelf)
+	    // While no player is cached, or the cached one is inactive, this only looks the player up
+	    // and returns; the image is updated from the next check on.
+	    if (_playerPersonal == null || _playerPersonal != null && !_playerPersonal.gameObject.activeSelf)
 	    {
             if (GameObject.FindGameObjectWithTag("Player") && GameObject.FindGameObjectWithTag("Player").GetComponent<GTAThirdPersonCharacter>())
             {

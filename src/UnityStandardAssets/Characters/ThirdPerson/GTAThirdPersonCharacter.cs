@@ -151,6 +151,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			{
 				if (_sitInCarController.CurState == CharSitInCarController.StateEnum.Siting)
 				{
+					// The car left behind gets no more gas or steering.
+					Move(Vector3.zero, false, false);
 					_sitInCarController.Exit();
 				}
 				else if (_sitInCarController.CurState == CharSitInCarController.StateEnum.Out)

@@ -1,0 +1,126 @@
+using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+public class CarTests
+{
+	[Fact]
+	public void ParkedCarIsSwappedForADrivableOneThatTheHeroDrivesAndLeaves()
+	{
+		Scene.New();
+		Scene.Ground();
+		var hero = Scene.Hero(Vector3.zero);
+		Scene.CameraRig();
+		Scene.UI();
+		var drivable = Scene.Car(Vector3.zero);
+		Resources.Add("Prefabs/Car", drivable);
+		new GameObject("SwitchCar").AddComponent<SwitchCar>().cars.Add(drivable.transform);
+		var parked = Scene.Car(new Vector3(2.5f, 0, 0));
+		parked.AddComponent<StayCar>().ID = 0;
+		Host.Step(2);
+
+		Scene.Press("Submit");
+		Host.Step(200);
+		Assert.False(parked);
+		var car = RCC_Camera.Instance.playerCar;
+		Assert.NotNull(car);
+		Assert.Null(car.GetComponent<StayCar>());
+		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
+		Assert.Equal(CharSitInCarController.StateEnum.Siting, tpc.SitInCarController.CurState);
+
+		CrossPlatformInputManager.SetAxis("Vertical", 1);
+		Host.Step(100);
+		CrossPlatformInputManager.SetAxis("Vertical", 0);
+		Assert.True(car.transform.position.z > 2);
+		Host.Step(150);
+		Scene.Press("Submit");
+		Host.Step(200);
+		Assert.Null(tpc.SitInCarController);
+		Assert.InRange(Vector3.Distance(hero.transform.position, car.transform.position), 1f, 2.5f);
+	}
+
+	[Fact]
+	public void HeroThrownFromAFastCarTumblesThenStands()
+	{
+		var hero = Scene.World(out var car);
+		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
+		Scene.Press("Submit");
+		Host.Step(200);
+		CrossPlatformInputManager.SetAxis("Vertical", 1);
+		Host.Step(100);
+		Scene.Press("Submit");
+		Host.Step(40);
+		Assert.Null(tpc.SitInCarController);
+		Assert.True(hero.GetComponent<RagdollHelper>().ragdolled);
+		Host.Step(100);
+		Assert.False(hero.GetComponent<RagdollHelper>().ragdolled);
+	}
+
+	[Fact]
+	public void CarDetectingShowsTheEnterButtonOnlyNearASlowFreeCar()
+	{
+		var hero = Scene.World(out var car);
+		Assert.True(GTAUIManager.inst.IsCarEnterBtnActive);
+		car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 2);
+		car.GetComponent<RCC_CarControllerV3>().canControl = false;
+		Host.Step();
+		Assert.False(GTAUIManager.inst.IsCarEnterBtnActive);
+		car.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		car.AddComponent<Quest.Racing.CarRacing>();
+		Host.Step();
+		Assert.False(GTAUIManager.inst.IsCarEnterBtnActive);
+		hero.transform.position = new Vector3(-10, 0, 0);
+		Host.Step();
+		Assert.False(GTAUIManager.inst.IsCarEnterBtnActive);
+	}
+
+	[Fact]
+	public void DoorSwingsOutwardAndBack()
+	{
+		Scene.New();
+		var car = new GameObject("Car");
+		var door = Scene.Child(car, "Door", new Vector3(-1, 0, 0)).AddComponent<CarInteractiveDoor>();
+		Host.Step();
+		door.IsOpened = true;
+		Host.Step(30);
+		Assert.Equal(90f, door.transform.localEulerAngles.y, 1);
+		door.IsOpened = false;
+		Host.Step(30);
+		Assert.Equal(0f, door.transform.localEulerAngles.y, 1);
+	}
+
+	[Fact]
+	public void OnScreenButtonsDriveTheVirtualAxesAndPanels()
+	{
+		Scene.New();
+		var go = new GameObject("Buttons");
+		go.SetActive(false);
+		var manager = go.AddComponent<GTAButtonsManager>();
+		RCC_UIController gas = go.AddComponent<RCC_UIController>(), brake = go.AddComponent<RCC_UIController>();
+		RCC_UIController left = go.AddComponent<RCC_UIController>(), right = go.AddComponent<RCC_UIController>();
+		Scene.Set(manager, "_gasButton", gas);
+		Scene.Set(manager, "_brakeButton", brake);
+		Scene.Set(manager, "_leftButton", left);
+		Scene.Set(manager, "_rightButton", right);
+		var types = go.AddComponent<GTACarInputTypesMeneger>();
+		var panels = new[] { Scene.Child(go, "Buttons", Vector3.zero).transform, Scene.Child(go, "Wheel", Vector3.zero).transform };
+		Scene.Set(types, "inputPaneles", panels);
+		go.SetActive(true);
+		Host.Step();
+		Assert.True(panels[0].gameObject.activeSelf);
+		Assert.False(panels[1].gameObject.activeSelf);
+
+		gas.pressing = left.pressing = brake.pressing = true;
+		Host.Step();
+		Assert.Equal(1f, CrossPlatformInputManager.GetAxis("Vertical"));
+		Assert.Equal(-1f, CrossPlatformInputManager.GetAxis("Horizontal"));
+		Host.Step();
+		Assert.True(CrossPlatformInputManager.GetButtonDown("Jump"));
+
+		Scene.Press("Fire3");
+		Host.Step();
+		Assert.False(panels[0].gameObject.activeSelf);
+		Assert.True(panels[1].gameObject.activeSelf);
+	}
+}

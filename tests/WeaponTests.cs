@@ -1,0 +1,194 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.ThirdPerson;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+public class WeaponTests
+{
+	static GameObject Hero()
+	{
+		var hero = Scene.World(out var car);
+		Object.Destroy(car);
+		Host.Step();
+		return hero;
+	}
+
+	static void Arm(params Weapon[] weapons)
+	{
+		var asset = ScriptableObject.CreateInstance<WeaponAsset>();
+		asset.weapons = new List<Weapon>(weapons);
+		Resources.Add("WeaponAsset", asset);
+	}
+
+	static Fist Fists() { return Scene.Weapon<Fist>(Weapon.WeaponID.noWeapon); }
+
+	static Knife Knife()
+	{
+		return Scene.Weapon<Knife>(Weapon.WeaponID.knife, (go, w) => { w.damage = 40; w.range = 2; w.bulletsConsumedPerShot = 0; w.shootingFrequency = 1; });
+	}
+
+	static Pistol Pistol()
+	{
+		return Scene.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => {
+			w.damage = 25; w.range = 50; w.maxWeaponAmmo = 2; w.reloadingTime = 1; w.shootingFrequency = 0.25f; w.staminaConsuming = 0.05f;
+		});
+	}
+
+	static void Next()
+	{
+		Scene.Press("NextWeapon");
+	}
+
+	[Fact]
+	public void NextWeaponCyclesThroughOwnedWeaponsOnly()
+	{
+		var hero = Hero();
+		Arm(Fists(), Knife(), Pistol());
+		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
+		CharParameters_Kostil.inst.InventarDEgal = 1;
+		Next();
+		Assert.Equal(Weapon.WeaponID.pistol, tpc.currentWeapon.weaponID);
+		CharParameters_Kostil.inst.InventarKnife = 1;
+		Next();
+		Host.Step();
+		Assert.Equal(Weapon.WeaponID.noWeapon, tpc.currentWeapon.weaponID);
+		Next();
+		Assert.Equal(Weapon.WeaponID.knife, tpc.currentWeapon.weaponID);
+		Next();
+		Host.Step();
+		Assert.Equal(Weapon.WeaponID.pistol, tpc.currentWeapon.weaponID);
+		Assert.True(tpc.currentWeapon.transform.IsChildOf(hero.transform));
+		Assert.Single(hero.GetComponentsInChildren<Weapon>());
+	}
+
+	[Fact]
+	public void PistolDamagesTheNpcInLineSpendsAmmoAndReloadsFromTheInventory()
+	{
+		var hero = Hero();
+		Arm(Fists(), Knife(), Pistol());
+		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
+		var npc = Scene.Npc(new Vector3(0, 0, 6), typeof(AICharacter));
+		CharParameters_Kostil.inst.InventarDEgal = 1;
+		CharParameters_Kostil.inst.InventarPatronsPistol = 5;
+		Next();
+		var pistol = tpc.currentWeapon;
+		Assert.Equal(2, pistol.WeaponAmmo);
+		Assert.Equal(3, CharParameters_Kostil.inst.InventarPatronsPistol);
+
+		CrossPlatformInputManager.SetButtonDown("Fire1");
+		Host.Step();
+		Assert.Equal(75f, npc.GetComponent<CharLife>().CurrentHealth);
+		Assert.Equal(1, pistol.WeaponAmmo);
+		Assert.Equal(0.95f, tpc.staminaParam, 2);
+		Host.Step(15);
+		Assert.Equal(50f, npc.GetComponent<CharLife>().CurrentHealth);
+		Assert.Equal(0, pistol.WeaponAmmo);
+		Host.Step(15);
+		Assert.True(pistol.reloading);
+		Host.Step(50);
+		Assert.False(pistol.reloading);
+		Assert.Equal(2, pistol.WeaponAmmo);
+		Assert.Equal(1, CharParameters_Kostil.inst.InventarPatronsPistol);
+		CrossPlatformInputManager.SetButtonUp("Fire1");
+		Host.Step();
+		Assert.False(pistol.shooting);
+	}
+
+	[Fact]
+	public void KnifeStrikesTheCharacterInFrontAndFistsSetTheKickFlag()
+	{
+		var hero = Hero();
+		Arm(Fists(), Knife(), Pistol());
+		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
+		var npc = Scene.Npc(new Vector3(0, 0, 1.2f));
+		npc.GetComponent<CharLife>().MaxHealth = 100;
+		CharParameters_Kostil.inst.InventarKnife = 1;
+		Next();
+		Assert.IsType<Knife>(tpc.currentWeapon);
+		tpc.Attake(2);
+		Assert.Equal(20f, npc.GetComponent<CharLife>().CurrentHealth);
+		Assert.True(hero.GetComponent<Animator>().GetBool("KickHand"));
+		tpc.Attake(0);
+		Assert.False(hero.GetComponent<Animator>().GetBool("KickHand"));
+	}
+
+	[Fact]
+	public void EnemyPistolFiresWhileTheKickFlagIsSet()
+	{
+		Scene.New();
+		Scene.Ground();
+		var shooter = Scene.Npc(Vector3.zero);
+		var gun = Scene.Child(shooter, "Gun", new Vector3(0, 1.2f, 0.5f));
+		gun.transform.rotation = Quaternion.Euler(0, 90, 0);
+		gun.SetActive(false);
+		gun.AddComponent<AudioSource>();
+		var enemyPistol = gun.AddComponent<EnemyPistol>();
+		enemyPistol.fire = Scene.Child(gun, "Flash", Vector3.zero).transform;
+		enemyPistol.sparks = Scene.Prefab<Transform>("Sparks");
+		enemyPistol.blood = Scene.Prefab<Transform>("Blood");
+		gun.SetActive(true);
+		var target = Scene.Npc(new Vector3(0, 0, 10));
+		Host.Step(60);
+		Assert.Equal(100f, target.GetComponent<CharLife>().CurrentHealth);
+		shooter.GetComponent<GTAThirdPersonCharacter>().Attake(1);
+		Host.Step();
+		Assert.Equal(50f, target.GetComponent<CharLife>().CurrentHealth);
+		shooter.GetComponent<GTAThirdPersonCharacter>().Attake(0);
+		Host.Step(60);
+		Assert.Equal(50f, target.GetComponent<CharLife>().CurrentHealth);
+	}
+
+	[Fact]
+	public void RocketGunExplodesWhereItsRayHits()
+	{
+		var hero = Hero();
+		var explosion = Scene.Prefab<Transform>("Explosion");
+		Arm(Fists(), Scene.Weapon<RocketGun>(Weapon.WeaponID.rocketgun, (go, w) => { w.range = 100; w.maxWeaponAmmo = 1; w.explosion = explosion; }));
+		var wall = new GameObject("Wall");
+		wall.AddComponent<BoxCollider>().size = new Vector3(10, 10, 1);
+		wall.transform.position = new Vector3(0, 0, 20);
+		CharParameters_Kostil.inst.InventarRPG = 1;
+		CharParameters_Kostil.inst.InventarPatronsRockets = 1;
+		Next();
+		Scene.Press("Fire1");
+		var blast = GameObject.Find("Explosion(Clone)");
+		Assert.NotNull(blast);
+		Assert.Equal(19.5f, blast.transform.position.z, 2);
+		Assert.Equal(0, hero.GetComponent<GTAThirdPersonCharacter>().currentWeapon.WeaponAmmo);
+	}
+
+	[Fact]
+	public void AimTargetComesFromTheCameraAndTurnsTheSpineAndTheCrosshairShows()
+	{
+		var hero = Hero();
+		var pistol = Pistol();
+		pistol.rotateSpine = true;
+		Arm(Fists(), pistol);
+		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
+		var crosshair = Scene.Image("Crosshair");
+		crosshair.gameObject.AddComponent<TargetImage>();
+		CharParameters_Kostil.inst.InventarDEgal = 1;
+		Host.Step(60);
+		Assert.False(crosshair.enabled);
+		Next();
+		Host.Step(60);
+		Assert.True(crosshair.enabled);
+		Assert.True(TargetImage.IsAimModeOn);
+
+		var cam = Camera.main.transform;
+		Assert.Equal(cam.position.z + cam.forward.z * 1000, tpc.AimTargetPos.z, 0);
+		var wall = new GameObject("Wall");
+		wall.AddComponent<BoxCollider>().size = new Vector3(50, 50, 1);
+		wall.transform.position = cam.position + cam.forward * 10;
+		Host.Step();
+		Assert.InRange(Vector3.Distance(tpc.AimTargetPos, cam.position), 9f, 10f);
+
+		var spine = hero.transform.Find("Spine");
+		hero.GetComponent<GTAThirdPersonUserControl>().enabled = false;
+		tpc.AimTargetPos = hero.transform.position + new Vector3(10, 1.5f, 3);
+		Host.Step(20);
+		Assert.True(Vector3.Dot(spine.forward, Vector3.right) > 0.3f);
+	}
+}
