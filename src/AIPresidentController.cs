@@ -88,7 +88,7 @@ public class AIPresidentController : MonoBehaviour
                 SetAttackForDefenders();
                 // Flees along the direction from the hero to this character, with the same random
                 // retries as AIChar if that fails.
-                target_pos = GetWayPoint(-mainHero.position + transform.position, new_target_dist);
+                target_pos = GetWayPoint((-mainHero.position + transform.position).normalized, new_target_dist);
                 for (int i = 0; i < 10; i++)
                 {
                     if (target_pos == Vector3.zero)

@@ -31,6 +31,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		private Inventory _inventory;
 		private ThirdPersonalAimController _aimController;
 		private CharSitInCarController _sitInCarController;
+		private bool _moved;
 
 		public Vector3 AimTargetPos
 		{
@@ -63,6 +64,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
 		void FixedUpdate()
 		{
+			// A character that nothing moves in a physics step stands still.
+			if (!_moved && !_rigidbody.isKinematic)
+				_rigidbody.velocity = new Vector3(0, _rigidbody.velocity.y, 0);
+			_moved = false;
 			// Stamina comes back over time up to its maximum.
 			if (staminaParam < maxStamina)
 				staminaParam = Mathf.Min(maxStamina, staminaParam + staminaRecovery * Time.fixedDeltaTime);
@@ -97,6 +102,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			}
 			if (Ragdolled)
 				return;
+			_moved = true;
 
 			if (move.magnitude > 1f)
 				move.Normalize();
