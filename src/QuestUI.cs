@@ -290,6 +290,7 @@ public class QuestUI : MonoBehaviour {
         MediatorUnityAnalytics.ClickButton("quest_decline");
 
         GTAQuestSystem.DeclineQuest();
+        questButton.gameObject.SetActive(false);
     }
 
 

@@ -18,7 +18,7 @@ namespace UnityEngine
 		static readonly List<(Object obj, float time)> s_Destroys = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
 		static float s_FixedDebt;
-		static bool s_Clearing;
+		static bool s_Clearing, s_InFrame;
 
 		class InvokeCall { public MonoBehaviour owner; public string method; public float due, rate; public int frame; }
 
@@ -29,8 +29,13 @@ namespace UnityEngine
 		/// <summary>Runs whole frames of the player loop.</summary>
 		public static void Step(int frames = 1)
 		{
-			for (int i = 0; i < frames; i++)
-				Frame();
+			s_InFrame = true;
+			try {
+				for (int i = 0; i < frames; i++)
+					Frame();
+			} finally {
+				s_InFrame = false;
+			}
 		}
 
 		/// <summary>Destroys every object and resets the clock, input, prefs and resources.</summary>
@@ -231,7 +236,10 @@ namespace UnityEngine
 
 		internal static void Destroy(Object obj, float t)
 		{
-			if (!ReferenceEquals(obj, null))
+			// Called between frames (from the host's side), the frame is already over.
+			if (!s_InFrame && t <= 0)
+				DestroyNow(obj);
+			else if (!ReferenceEquals(obj, null))
 				s_Destroys.Add((obj, Time.time + t));
 		}
 
