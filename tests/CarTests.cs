@@ -23,7 +23,7 @@ public class CarTests
 		Scene.Press("Submit");
 		Host.Step(200);
 		Assert.False(parked);
-		var car = RCC_Camera.Instance.playerCar;
+		var car = RCC_Camera.Instance.playerCar.gameObject;
 		Assert.NotNull(car);
 		Assert.Null(car.GetComponent<StayCar>());
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();

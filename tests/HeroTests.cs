@@ -79,7 +79,7 @@ public class HeroTests
 		Assert.Equal(CharSitInCarController.StateEnum.Siting, tpc.SitInCarController.CurState);
 		Assert.True(RCC_Camera.Instance.enabled);
 		Assert.False(RCC_Camera.Instance.GetComponent<CameraFollowChar>().enabled);
-		Assert.Same(car, RCC_Camera.Instance.playerCar);
+		Assert.Same(car.transform, RCC_Camera.Instance.playerCar);
 		Assert.False(GTAUIManager.inst.UseCharControllerPanel);
 
 		CrossPlatformInputManager.SetAxis("Vertical", 1);

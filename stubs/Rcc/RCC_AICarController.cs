@@ -28,10 +28,11 @@ public class RCC_AICarController : MonoBehaviour
 			return;
 		Vector3 local = transform.InverseTransformPoint(target.position);
 		local.y = 0;
-		bool arrived = local.magnitude <= nextWaypointPassRadius;
-		float speed = GetComponent<Rigidbody>().velocity.magnitude;
+		float distance = local.magnitude, speed = GetComponent<Rigidbody>().velocity.magnitude;
+		// The speed wanted falls with the distance left, so the car stops at the target.
+		float wanted = distance <= nextWaypointPassRadius ? 0 : Mathf.Min(distance, limitSpeed ? maximumSpeed : car.maxSpeed);
 		car.steerInput = Mathf.Clamp(Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg / car.steerAngle, -1, 1);
-		car.gasInput = arrived || (limitSpeed && speed >= maximumSpeed) ? 0 : 1;
-		car.brakeInput = arrived ? 1 : 0;
+		car.gasInput = speed < wanted ? 1 : 0;
+		car.brakeInput = speed > wanted + 1 ? 1 : 0;
 	}
 }

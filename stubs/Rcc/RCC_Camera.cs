@@ -5,7 +5,7 @@ using UnityEngine;
 public class RCC_Camera : MonoBehaviour
 {
 	public static RCC_Camera Instance;
-	public GameObject playerCar;
+	public Transform playerCar;
 	public float distance = 6, height = 2.5f;
 
 	void Awake()
@@ -15,14 +15,14 @@ public class RCC_Camera : MonoBehaviour
 
 	public void SetPlayerCar(GameObject car)
 	{
-		playerCar = car;
+		playerCar = car.transform;
 	}
 
 	void LateUpdate()
 	{
 		if (playerCar == null)
 			return;
-		Transform car = playerCar.transform;
+		Transform car = playerCar;
 		transform.position = car.position - car.forward * distance + Vector3.up * height;
 		transform.LookAt(car.position);
 	}
