@@ -9,14 +9,14 @@ public class CarTests
 	public void ParkedCarIsSwappedForADrivableOneThatTheHeroDrivesAndLeaves()
 	{
 		Scene.New();
-		Scene.Ground();
-		var hero = Scene.Hero(Vector3.zero);
-		Scene.CameraRig();
-		Scene.UI();
-		var drivable = Scene.Car(Vector3.zero);
+		SceneKit.Ground();
+		var hero = SceneKit.Hero(Vector3.zero);
+		SceneKit.CameraRig();
+		SceneKit.UI();
+		var drivable = SceneKit.Car(Vector3.zero);
 		Resources.Add("Prefabs/Car", drivable);
 		new GameObject("SwitchCar").AddComponent<SwitchCar>().cars.Add(drivable.transform);
-		var parked = Scene.Car(new Vector3(2.5f, 0, 0));
+		var parked = SceneKit.Car(new Vector3(2.5f, 0, 0));
 		parked.AddComponent<StayCar>().ID = 0;
 		Host.Step(2);
 
@@ -80,7 +80,7 @@ public class CarTests
 	{
 		Scene.New();
 		var car = new GameObject("Car");
-		var door = Scene.Child(car, "Door", new Vector3(-1, 0, 0)).AddComponent<CarInteractiveDoor>();
+		var door = SceneKit.Child(car, "Door", new Vector3(-1, 0, 0)).AddComponent<CarInteractiveDoor>();
 		Host.Step();
 		door.IsOpened = true;
 		Host.Step(30);
@@ -99,13 +99,13 @@ public class CarTests
 		var manager = go.AddComponent<GTAButtonsManager>();
 		RCC_UIController gas = go.AddComponent<RCC_UIController>(), brake = go.AddComponent<RCC_UIController>();
 		RCC_UIController left = go.AddComponent<RCC_UIController>(), right = go.AddComponent<RCC_UIController>();
-		Scene.Set(manager, "_gasButton", gas);
-		Scene.Set(manager, "_brakeButton", brake);
-		Scene.Set(manager, "_leftButton", left);
-		Scene.Set(manager, "_rightButton", right);
+		SceneKit.Set(manager, "_gasButton", gas);
+		SceneKit.Set(manager, "_brakeButton", brake);
+		SceneKit.Set(manager, "_leftButton", left);
+		SceneKit.Set(manager, "_rightButton", right);
 		var types = go.AddComponent<GTACarInputTypesMeneger>();
-		var panels = new[] { Scene.Child(go, "Buttons", Vector3.zero).transform, Scene.Child(go, "Wheel", Vector3.zero).transform };
-		Scene.Set(types, "inputPaneles", panels);
+		var panels = new[] { SceneKit.Child(go, "Buttons", Vector3.zero).transform, SceneKit.Child(go, "Wheel", Vector3.zero).transform };
+		SceneKit.Set(types, "inputPaneles", panels);
 		go.SetActive(true);
 		Host.Step();
 		Assert.True(panels[0].gameObject.activeSelf);

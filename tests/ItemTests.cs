@@ -18,7 +18,7 @@ public class ItemTests
 	public void MolotovSetsTheFlameObjectBurningUntilItsHealthIsGone()
 	{
 		var hero = Hero();
-		var fire = Scene.Prefab<Fire>("Fire", (go, f) => {
+		var fire = SceneKit.Prefab<Fire>("Fire", (go, f) => {
 			f.damage = 10;
 			f.lifeTime = 5;
 			go.GetComponent<Rigidbody>().isKinematic = true;
@@ -26,29 +26,27 @@ public class ItemTests
 			s.isTrigger = true;
 			s.radius = 1;
 		});
-		var bottle = Scene.Prefab<MolotovBottle>("Bottle", (go, b) => {
+		var bottle = SceneKit.Prefab<MolotovBottle>("Bottle", (go, b) => {
 			b.firePrefab = fire.gameObject;
 			go.AddComponent<AudioSource>();
 			go.AddComponent<SphereCollider>().radius = 0.1f;
 		});
-		var molotov = Scene.Weapon<MolotovCocktail>(Weapon.WeaponID.molotov, (go, w) => {
+		var molotov = SceneKit.Weapon<MolotovCocktail>(Weapon.WeaponID.molotov, (go, w) => {
 			w.itemPrefab = bottle.gameObject;
-			w.itemMesh = Scene.Child(go, "Mesh", Vector3.zero);
+			w.itemMesh = SceneKit.Child(go, "Mesh", Vector3.zero);
 			w.missileDirection = new Vector3(1, 0, 0);
 			w.missileVelocityMagnitude = 10;
 			w.maxWeaponAmmo = 1;
 			w.shootingFrequency = 1;
 		});
-		var asset = ScriptableObject.CreateInstance<WeaponAsset>();
-		asset.weapons = new List<Weapon> { Scene.Weapon<Fist>(Weapon.WeaponID.noWeapon), molotov };
-		Resources.Add("WeaponAsset", asset);
+		Scene.Arm(SceneKit.Weapon<Fist>(Weapon.WeaponID.noWeapon), molotov);
 
 		var quest = new GameObject("Quest").AddComponent<BaseQuest>();
-		var target = Scene.Child(quest.gameObject, "Target", new Vector3(0, 1, 6));
+		var target = SceneKit.Child(quest.gameObject, "Target", new Vector3(0, 1, 6));
 		target.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
 		var flame = target.AddComponent<FlameObject>();
-		Scene.Set(flame, "health", 1000f);
-		Scene.Set(flame, "maxFireResistance", 20f);
+		SceneKit.Set(flame, "health", 1000f);
+		SceneKit.Set(flame, "maxFireResistance", 20f);
 		CharParameters_Kostil.inst.InventarMolotov = 3;
 		Scene.Press("NextWeapon");
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
@@ -70,10 +68,10 @@ public class ItemTests
 	{
 		Scene.New();
 		new GameObject("NPCEventMaster").AddComponent<NPCEventMaster>();
-		var npc = Scene.Character("Npc", Vector3.zero);
-		var bar = Scene.Child(npc, "Bar", Vector3.zero);
+		var npc = SceneKit.Body("Npc", Vector3.zero);
+		var bar = SceneKit.Child(npc, "Bar", Vector3.zero);
 		var healthbar = bar.AddComponent<Healthbar>();
-		healthbar.healthbar = Scene.Child(bar, "Fill", Vector3.zero).AddComponent<Image>();
+		healthbar.healthbar = SceneKit.Child(bar, "Fill", Vector3.zero).AddComponent<Image>();
 		healthbar.showTime = 1;
 		healthbar.disappearingTime = 1;
 		CharLife died = null, damaged = null;

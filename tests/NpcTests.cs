@@ -8,8 +8,8 @@ public class NpcTests
 {
 	static AICharacter Ai(Vector3 position, NPCFraction fraction = NPCFraction.StandartNPC)
 	{
-		var npc = Scene.Character("Npc", position, typeof(AICharacter));
-		Scene.Set(npc.GetComponent<AICharacter>(), "fraction", fraction);
+		var npc = SceneKit.Body("Npc", position, typeof(AICharacter));
+		SceneKit.Set(npc.GetComponent<AICharacter>(), "fraction", fraction);
 		npc.SetActive(true);
 		return npc.GetComponent<AICharacter>();
 	}
@@ -31,11 +31,8 @@ public class NpcTests
 	{
 		var hero = Scene.World(out var car);
 		Object.Destroy(car);
-		var asset = ScriptableObject.CreateInstance<WeaponAsset>();
-		asset.weapons.Add(Scene.Weapon<Fist>(Weapon.WeaponID.noWeapon));
-		asset.weapons.Add(Scene.Weapon<Knife>(Weapon.WeaponID.knife));
-		asset.weapons.Add(Scene.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => { w.damage = 10; w.range = 50; w.maxWeaponAmmo = 5; }));
-		Resources.Add("WeaponAsset", asset);
+		Scene.Arm(SceneKit.Weapon<Fist>(Weapon.WeaponID.noWeapon), SceneKit.Weapon<Knife>(Weapon.WeaponID.knife),
+			SceneKit.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => { w.damage = 10; w.range = 50; w.maxWeaponAmmo = 5; }));
 		CharParameters_Kostil.inst.InventarDEgal = 1;
 		CharParameters_Kostil.inst.InventarPatronsPistol = 5;
 		var victim = Ai(new Vector3(0, 0, 8), NPCFraction.Bandit);
@@ -76,7 +73,7 @@ public class NpcTests
 	public void AICharsNearAFightJoinItAndAttackTheNearest()
 	{
 		Scene.New();
-		Scene.Ground();
+		SceneKit.Ground();
 		var fighter = Scene.Npc(Vector3.zero, typeof(AIChar)).GetComponent<AIChar>();
 		var near = Scene.Npc(new Vector3(10, 0, 0), typeof(AIChar)).GetComponent<AIChar>();
 		var other = Scene.Npc(new Vector3(-10, 0, 0), typeof(AIChar)).GetComponent<AIChar>();
@@ -95,9 +92,9 @@ public class NpcTests
 	{
 		var hero = Scene.World(out var car);
 		Object.Destroy(car);
-		var defender = Scene.Character("Guard", Vector3.zero, typeof(AICharacter));
+		var defender = SceneKit.Body("Guard", Vector3.zero, typeof(AICharacter));
 		Resources.Add("Prefabs/Guard", defender);
-		var president = Scene.Character("President", new Vector3(0, 0, 10), typeof(AIPresidentController)).GetComponent<AIPresidentController>();
+		var president = SceneKit.Body("President", new Vector3(0, 0, 10), typeof(AIPresidentController)).GetComponent<AIPresidentController>();
 		president.defenderPrefab = defender;
 		president.numberOfDefenders = 2;
 		president.scareDistance = 15;
@@ -115,7 +112,7 @@ public class NpcTests
 	{
 		var hero = Scene.World(out var car);
 		Object.Destroy(car);
-		var npc = Scene.Character("Npc", new Vector3(0, 0, 5), typeof(AICharacter), typeof(Escape));
+		var npc = SceneKit.Body("Npc", new Vector3(0, 0, 5), typeof(AICharacter), typeof(Escape));
 		npc.SetActive(true);
 		Host.Step(100);
 		Assert.Equal(AICharacterState.Escape, npc.GetComponent<AICharacter>().CurrentState);
@@ -127,7 +124,7 @@ public class NpcTests
 	public void AICharacterControlFollowsItsTargetThroughTheAgent()
 	{
 		Scene.New();
-		Scene.Ground();
+		SceneKit.Ground();
 		var target = new GameObject("Target").transform;
 		target.position = new Vector3(0, 0, 10);
 		var npc = Scene.Npc(Vector3.zero, typeof(AICharacterControl));
@@ -154,13 +151,13 @@ public class NpcTests
 	public void FootContactHoldsTheBodyAndSunkenFeetLiftIt()
 	{
 		Scene.New();
-		Scene.Ground();
+		SceneKit.Ground();
 		var body = new GameObject("Body");
 		body.SetActive(false);
 		body.AddComponent<Rigidbody>();
 		body.AddComponent<Animator>();
-		var left = Scene.Child(body, "LeftFoot", new Vector3(-0.2f, 0, 0)).AddComponent<FootPlacementData>();
-		var right = Scene.Child(body, "RightFoot", new Vector3(0.2f, 0, 0)).AddComponent<FootPlacementData>();
+		var left = SceneKit.Child(body, "LeftFoot", new Vector3(-0.2f, 0, 0)).AddComponent<FootPlacementData>();
+		var right = SceneKit.Child(body, "RightFoot", new Vector3(0.2f, 0, 0)).AddComponent<FootPlacementData>();
 		body.AddComponent<DZCharController>();
 		body.SetActive(true);
 		Host.Step(2);

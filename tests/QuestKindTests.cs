@@ -27,14 +27,14 @@ public class QuestKindTests
 	static MostSitInCarCarEscape Chase(GameObject car, out GameObject pursuer)
 	{
 		MostSitInCarCarEscape chase = null;
-		var p = Scene.Child(car, "Pursuer", Vector3.zero);
+		var p = SceneKit.Child(car, "Pursuer", Vector3.zero);
 		p.transform.SetParent(null);
 		p.transform.position = new Vector3(20, 0, -10);
 		p.SetActive(false);
 		Started(q => {
 			chase = q.AddComponent<MostSitInCarCarEscape>();
 			chase.needCar = car.transform;
-			chase.targetPosition = Scene.Child(q, "Target", new Vector3(2.5f, 0, 20)).transform;
+			chase.targetPosition = SceneKit.Child(q, "Target", new Vector3(2.5f, 0, 20)).transform;
 			chase.carPersuit = p;
 		});
 		pursuer = p;
@@ -76,7 +76,7 @@ public class QuestKindTests
 	public void PlayerCarEnteringTheRaceStartSpawnsTheRivalThatDrivesToTheFinish()
 	{
 		Scene.World(out var car);
-		var rival = Scene.Car(Vector3.zero);
+		var rival = SceneKit.Car(Vector3.zero);
 		rival.name = "Rival";
 		Resources.Add("Prefabs/Rival", rival);
 		var start = new GameObject("RaceStart");
@@ -112,7 +112,7 @@ public class QuestKindTests
 	{
 		Scene.World(out var car);
 		Transform next = null;
-		Started(q => next = Scene.Child(q, "Next", new Vector3(2.5f, 0, 40)).transform);
+		Started(q => next = SceneKit.Child(q, "Next", new Vector3(2.5f, 0, 40)).transform);
 		car.AddComponent<IndicateObjOnMap>();
 		car.AddComponent<SitInCar>().nextPoint = next;
 		Host.Step();
@@ -133,9 +133,9 @@ public class QuestKindTests
 		Scene.New();
 		FlameObject flame = null;
 		Started(q => {
-			flame = Scene.Child(q, "Target", Vector3.zero).AddComponent<FlameObject>();
-			Scene.Set(flame, "health", 10f);
-			Scene.Set(flame, "maxFireResistance", 5f);
+			flame = SceneKit.Child(q, "Target", Vector3.zero).AddComponent<FlameObject>();
+			SceneKit.Set(flame, "health", 10f);
+			SceneKit.Set(flame, "maxFireResistance", 5f);
 		});
 		flame.DealFireDamage(5);
 		Assert.Equal(0, AchievementsManager.CurrentGold);

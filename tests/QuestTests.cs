@@ -7,20 +7,20 @@ public class QuestTests
 {
 	static Button Button(GameObject parent, string name)
 	{
-		var go = Scene.Child(parent, name, Vector3.zero);
+		var go = SceneKit.Child(parent, name, Vector3.zero);
 		go.AddComponent<Image>();
 		return go.AddComponent<Button>();
 	}
 
 	static Text Text(GameObject parent, string name)
 	{
-		return Scene.Child(parent, name, Vector3.zero).AddComponent<Text>();
+		return SceneKit.Child(parent, name, Vector3.zero).AddComponent<Text>();
 	}
 
 	/// <summary>The quest system with one quest, the quest HUD, the dialog prefab and the ads service.</summary>
 	static QuestUI Hud(out BaseQuest quest, float time = 0)
 	{
-		var dialog = Scene.Prefab<GTADialogWindow>("GTADialogWindow", (go, d) => {
+		var dialog = SceneKit.Prefab<GTADialogWindow>("GTADialogWindow", (go, d) => {
 			go.AddComponent<Canvas>();
 			d.acceptButton = Button(go, "Accept");
 			d.discardButton = Button(go, "Discard");
@@ -33,7 +33,7 @@ public class QuestTests
 		new GameObject("Ads").AddComponent<AdsManager>();
 		var system = new GameObject("Quests");
 		system.SetActive(false);
-		quest = Scene.Child(system, "Quest", Vector3.zero).AddComponent<BaseQuest>();
+		quest = SceneKit.Child(system, "Quest", Vector3.zero).AddComponent<BaseQuest>();
 		quest.questName = "Delivery";
 		quest.description = "Bring the car";
 		quest.beginText = "Go!";
@@ -50,9 +50,9 @@ public class QuestTests
 		hud.SetActive(false);
 		var ui = hud.AddComponent<QuestUI>();
 		ui.questButton = Button(hud, "Quest");
-		Scene.Set(ui, "_subQuestButton", Button(hud, "SubQuest"));
+		SceneKit.Set(ui, "_subQuestButton", Button(hud, "SubQuest"));
 		ui.infoButton = Button(hud, "Info");
-		Scene.Set(ui, "_subInfoButton", Button(hud, "SubInfo"));
+		SceneKit.Set(ui, "_subInfoButton", Button(hud, "SubInfo"));
 		ui.waitButton = Button(hud, "Wait");
 		ui.waitTimerText = Text(hud, "WaitTimer");
 		ui.enemyText = Text(hud, "Enemies");

@@ -19,9 +19,9 @@ public class TalkAndUiTests
 		var hero = Scene.World(out var car);
 		Object.Destroy(car);
 		new GameObject("Menu", typeof(Canvas)).AddComponent<GameMenu>();
-		var ui = Scene.Prefab<TalkingUI>("TalkingUI", (go, t) => {
+		var ui = SceneKit.Prefab<TalkingUI>("TalkingUI", (go, t) => {
 			go.AddComponent<Canvas>();
-			Scene.Set(t, "_talkingText", Scene.Child(go, "Text", Vector3.zero).AddComponent<Text>());
+			SceneKit.Set(t, "_talkingText", SceneKit.Child(go, "Text", Vector3.zero).AddComponent<Text>());
 		});
 		Resources.Add("TalkingUI", ui.gameObject);
 		var npc = Scene.Npc(new Vector3(0, 0, 6));
@@ -30,8 +30,8 @@ public class TalkAndUiTests
 		trigger.transform.position = new Vector3(0, 1, 3);
 		trigger.AddComponent<BoxCollider>().isTrigger = true;
 		var talk = trigger.AddComponent<TalkingWithNPC>();
-		Scene.Set(talk, "_steps", new List<TalkingWithNPC.TalkingStep> { Step("Hello", false), Step("Hi", true) });
-		Scene.Set(talk, "_actors", new List<Animator> { npc.GetComponent<Animator>() });
+		SceneKit.Set(talk, "_steps", new List<TalkingWithNPC.TalkingStep> { Step("Hello", false), Step("Hi", true) });
+		SceneKit.Set(talk, "_actors", new List<Animator> { npc.GetComponent<Animator>() });
 		trigger.SetActive(true);
 		var rig = Camera.main.transform.parent;
 
@@ -71,7 +71,7 @@ public class TalkAndUiTests
 		go.SetActive(false);
 		var comic = go.AddComponent<ComixScript>();
 		comic.comixImage = Scene.Image("Panel");
-		comic.comixText = Scene.Child(go, "Text", Vector3.zero).AddComponent<Text>();
+		comic.comixText = SceneKit.Child(go, "Text", Vector3.zero).AddComponent<Text>();
 		comic.comixSprites = new[] { new Sprite(), new Sprite() };
 		comic.comixTexts = new[] { "comix_1", "comix_2" };
 		new GameObject("ComixShower").AddComponent<ComixShower>().comix = go;
@@ -116,7 +116,7 @@ public class TalkAndUiTests
 	{
 		var hero = Scene.World(out var car);
 		Object.Destroy(car);
-		var super = Scene.Character("SuperHero", Vector3.zero, typeof(Inventory), typeof(GTAThirdPersonUserControl), typeof(CharacterLifeRefference));
+		var super = SceneKit.Body("SuperHero", Vector3.zero, typeof(Inventory), typeof(GTAThirdPersonUserControl), typeof(CharacterLifeRefference));
 		super.tag = "Player";
 		super.GetComponent<CharacterLifeRefference>().targetCharacterLife = hero.GetComponent<CharLife>();
 		super.GetComponent<CharacterLifeRefference>().targetGTAThirdPersonCharacter = hero.GetComponent<GTAThirdPersonCharacter>();
@@ -171,8 +171,8 @@ public class TalkAndUiTests
 		var box = new GameObject("Box", typeof(RectTransform));
 		box.SetActive(false);
 		var mover = box.AddComponent<ChangePositionTargetGameObject>();
-		Scene.Set(mover, "targets", new[] { watched });
-		Scene.Set(mover, "targetsImages", new Image[0]);
+		SceneKit.Set(mover, "targets", new[] { watched });
+		SceneKit.Set(mover, "targetsImages", new Image[0]);
 		mover.test_anchoredPosition_up = new Vector3(0, 100, 0);
 		mover.test_anchoredPosition_down = new Vector3(0, 15, 0);
 		box.SetActive(true);
@@ -183,14 +183,14 @@ public class TalkAndUiTests
 		Assert.Equal(15f, box.GetComponent<RectTransform>().anchoredPosition.y);
 
 		var colours = box.AddComponent<UISetTextColor>();
-		var text = Scene.Child(box, "Label", Vector3.zero).AddComponent<Text>();
+		var text = SceneKit.Child(box, "Label", Vector3.zero).AddComponent<Text>();
 		colours.colorText = Color.red;
 		colours.SetColorAnyText();
 		Assert.Equal(Color.red, text.color);
 
 		var tip = new GameObject("Tip").AddComponent<BoundTooltipItem>();
 		Assert.False(tip.IsActive);
-		Scene.Child(tip.gameObject, "Text", Vector3.zero).AddComponent<Text>();
+		SceneKit.Child(tip.gameObject, "Text", Vector3.zero).AddComponent<Text>();
 		tip.TooltipText = tip.GetComponentInChildren<Text>(true);
 		tip.ShowTooltip("Ammo", new Vector3(1, 2, 0));
 		Assert.True(tip.IsActive);

@@ -41,14 +41,14 @@ public class TrafficTests
 		var master = new GameObject("TrafficEventMaster").AddComponent<TrafficEventMaster>();
 		var spawned = new List<CarLife>();
 		master.OnCarSpawned += spawned.Add;
-		var prefab = Scene.Car(Vector3.zero);
+		var prefab = SceneKit.Car(Vector3.zero);
 		prefab.AddComponent<StayCar>();
 		Resources.Add("Prefabs/Parked", prefab);
 		var generator = new GameObject("Generator");
 		generator.SetActive(false);
 		var cars = generator.AddComponent<EmptyCarsGenerator>();
 		cars.prefabs = new[] { prefab.transform };
-		cars.spawnPoints = new[] { Scene.Child(generator, "A", new Vector3(10, 0, 0)).transform, Scene.Child(generator, "B", new Vector3(-10, 0, 0)).transform };
+		cars.spawnPoints = new[] { SceneKit.Child(generator, "A", new Vector3(10, 0, 0)).transform, SceneKit.Child(generator, "B", new Vector3(-10, 0, 0)).transform };
 		generator.SetActive(true);
 		Host.Step(3);
 		Assert.Equal(2, spawned.Count);
@@ -72,8 +72,8 @@ public class TrafficTests
 		master.OnCarDamaged += (car, source) => events.Add("damaged " + source.name);
 		master.OnCarDestroyed += car => events.Add("destroyed " + car.name);
 		master.OnCarCollision += (a, b) => events.Add("collision " + a.name + " " + b.name);
-		var first = Scene.Car(Vector3.zero);
-		var second = Scene.Car(new Vector3(0, 0, 6));
+		var first = SceneKit.Car(Vector3.zero);
+		var second = SceneKit.Car(new Vector3(0, 0, 6));
 		second.name = "Other";
 		Host.Step();
 		first.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
@@ -88,24 +88,29 @@ public class TrafficTests
 	[Fact]
 	public void HydrantBrokenOffByAShotStartsItsHose()
 	{
-		Scene.New();
-		Scene.CameraRig();
+		var hero = Scene.World(out var car);
+		Object.Destroy(car);
+		Scene.Arm(SceneKit.Weapon<Fist>(Weapon.WeaponID.noWeapon), SceneKit.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => { w.range = 50; w.maxWeaponAmmo = 5; }));
+		CharParameters_Kostil.inst.InventarDEgal = 1;
+		CharParameters_Kostil.inst.InventarPatronsPistol = 5;
 		var hydrant = new GameObject("Hydrant");
 		hydrant.SetActive(false);
 		hydrant.AddComponent<GidrantLife>();
-		var model = Scene.Child(hydrant, "Model", new Vector3(0, 0, 5));
+		var model = SceneKit.Child(hydrant, "Model", new Vector3(0, 1, 5));
 		model.AddComponent<BoxCollider>();
-		model.AddComponent<Rigidbody>();
+		model.AddComponent<Rigidbody>().mass = 20;
 		model.AddComponent<FixedJoint>().breakForce = 5000;
-		var hose = Scene.Child(hydrant, "Hose", new Vector3(0, 0, 5));
+		var hose = SceneKit.Child(hydrant, "Hose", new Vector3(0, 0, 5));
 		hose.AddComponent<ParticleSystem>();
 		hose.SetActive(false);
 		hydrant.SetActive(true);
+		Scene.Press("NextWeapon");
 		Host.Step(10);
 		Assert.False(hose.activeSelf);
-		model.GetComponent<Rigidbody>().AddForce(Vector3.forward * 10000);
-		Host.Step(2);
+		Scene.Press("Fire1");
+		Host.Step();
 		Assert.True(hose.activeSelf);
+		Assert.True(model.GetComponent<Rigidbody>().velocity.z > 0);
 		Host.Step(260);
 		Assert.False(model);
 	}

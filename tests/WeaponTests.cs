@@ -15,23 +15,16 @@ public class WeaponTests
 		return hero;
 	}
 
-	static void Arm(params Weapon[] weapons)
-	{
-		var asset = ScriptableObject.CreateInstance<WeaponAsset>();
-		asset.weapons = new List<Weapon>(weapons);
-		Resources.Add("WeaponAsset", asset);
-	}
-
-	static Fist Fists() { return Scene.Weapon<Fist>(Weapon.WeaponID.noWeapon); }
+	static Fist Fists() { return SceneKit.Weapon<Fist>(Weapon.WeaponID.noWeapon); }
 
 	static Knife Knife()
 	{
-		return Scene.Weapon<Knife>(Weapon.WeaponID.knife, (go, w) => { w.damage = 40; w.range = 2; w.bulletsConsumedPerShot = 0; w.shootingFrequency = 1; });
+		return SceneKit.Weapon<Knife>(Weapon.WeaponID.knife, (go, w) => { w.damage = 40; w.range = 2; w.bulletsConsumedPerShot = 0; w.shootingFrequency = 1; });
 	}
 
 	static Pistol Pistol()
 	{
-		return Scene.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => {
+		return SceneKit.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => {
 			w.damage = 25; w.range = 50; w.maxWeaponAmmo = 2; w.reloadingTime = 1; w.shootingFrequency = 0.25f; w.staminaConsuming = 0.05f;
 		});
 	}
@@ -45,7 +38,7 @@ public class WeaponTests
 	public void NextWeaponCyclesThroughOwnedWeaponsOnly()
 	{
 		var hero = Hero();
-		Arm(Fists(), Knife(), Pistol());
+		Scene.Arm(Fists(), Knife(), Pistol());
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		CharParameters_Kostil.inst.InventarDEgal = 1;
 		Next();
@@ -67,7 +60,7 @@ public class WeaponTests
 	public void PistolDamagesTheNpcInLineSpendsAmmoAndReloadsFromTheInventory()
 	{
 		var hero = Hero();
-		Arm(Fists(), Knife(), Pistol());
+		Scene.Arm(Fists(), Knife(), Pistol());
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		var npc = Scene.Npc(new Vector3(0, 0, 6), typeof(AICharacter));
 		CharParameters_Kostil.inst.InventarDEgal = 1;
@@ -100,7 +93,7 @@ public class WeaponTests
 	public void KnifeStrikesTheCharacterInFrontAndFistsSetTheKickFlag()
 	{
 		var hero = Hero();
-		Arm(Fists(), Knife(), Pistol());
+		Scene.Arm(Fists(), Knife(), Pistol());
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		var npc = Scene.Npc(new Vector3(0, 0, 1.2f));
 		npc.GetComponent<CharLife>().MaxHealth = 100;
@@ -118,16 +111,16 @@ public class WeaponTests
 	public void EnemyPistolFiresWhileTheKickFlagIsSet()
 	{
 		Scene.New();
-		Scene.Ground();
+		SceneKit.Ground();
 		var shooter = Scene.Npc(Vector3.zero);
-		var gun = Scene.Child(shooter, "Gun", new Vector3(0, 1.2f, 0.5f));
+		var gun = SceneKit.Child(shooter, "Gun", new Vector3(0, 1.2f, 0.5f));
 		gun.transform.rotation = Quaternion.Euler(0, 90, 0);
 		gun.SetActive(false);
 		gun.AddComponent<AudioSource>();
 		var enemyPistol = gun.AddComponent<EnemyPistol>();
-		enemyPistol.fire = Scene.Child(gun, "Flash", Vector3.zero).transform;
-		enemyPistol.sparks = Scene.Prefab<Transform>("Sparks");
-		enemyPistol.blood = Scene.Prefab<Transform>("Blood");
+		enemyPistol.fire = SceneKit.Child(gun, "Flash", Vector3.zero).transform;
+		enemyPistol.sparks = SceneKit.Prefab<Transform>("Sparks");
+		enemyPistol.blood = SceneKit.Prefab<Transform>("Blood");
 		gun.SetActive(true);
 		var target = Scene.Npc(new Vector3(0, 0, 10));
 		Host.Step(60);
@@ -144,8 +137,8 @@ public class WeaponTests
 	public void RocketGunExplodesWhereItsRayHits()
 	{
 		var hero = Hero();
-		var explosion = Scene.Prefab<Transform>("Explosion");
-		Arm(Fists(), Scene.Weapon<RocketGun>(Weapon.WeaponID.rocketgun, (go, w) => { w.range = 100; w.maxWeaponAmmo = 1; w.explosion = explosion; }));
+		var explosion = SceneKit.Prefab<Transform>("Explosion");
+		Scene.Arm(Fists(), SceneKit.Weapon<RocketGun>(Weapon.WeaponID.rocketgun, (go, w) => { w.range = 100; w.maxWeaponAmmo = 1; w.explosion = explosion; }));
 		var wall = new GameObject("Wall");
 		wall.AddComponent<BoxCollider>().size = new Vector3(10, 10, 1);
 		wall.transform.position = new Vector3(0, 0, 20);
@@ -165,7 +158,7 @@ public class WeaponTests
 		var hero = Hero();
 		var pistol = Pistol();
 		pistol.rotateSpine = true;
-		Arm(Fists(), pistol);
+		Scene.Arm(Fists(), pistol);
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		var crosshair = Scene.Image("Crosshair");
 		crosshair.gameObject.AddComponent<TargetImage>();
