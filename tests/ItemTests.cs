@@ -6,18 +6,10 @@ using Xunit;
 
 public class ItemTests
 {
-	static GameObject Hero()
-	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
-		Host.Step();
-		return hero;
-	}
-
 	[Fact]
 	public void MolotovSetsTheFlameObjectBurningUntilItsHealthIsGone()
 	{
-		var hero = Hero();
+		var hero = Scene.Hero();
 		var fire = SceneKit.Prefab<Fire>("Fire", (go, f) => {
 			f.damage = 10;
 			f.lifeTime = 5;
@@ -97,7 +89,7 @@ public class ItemTests
 	[Fact]
 	public void FirstAidAndEnergyDrinkButtonsRestoreAndSpendOne()
 	{
-		var hero = Hero();
+		var hero = Scene.Hero();
 		var parameters = CharParameters_Kostil.inst;
 		var aid = new GameObject("Aid", typeof(Button)).AddComponent<UseAid>();
 		var drink = new GameObject("Drink", typeof(Button)).AddComponent<UseEnergetic>();
@@ -121,7 +113,7 @@ public class ItemTests
 	[Fact]
 	public void MoneyBundleWalkedOverPaysOnceAndTheGoldKeyAddsGold()
 	{
-		var hero = Hero();
+		var hero = Scene.Hero();
 		var money = new GameObject("Money");
 		money.transform.position = new Vector3(0, 0, 0.5f);
 		money.AddComponent<AudioSource>();

@@ -17,8 +17,7 @@ public class NpcTests
 	[Fact]
 	public void NeutralNpcWalksToFreePointsOnTheTerrain()
 	{
-		Scene.World(out var car);
-		Object.Destroy(car);
+		Scene.Hero();
 		var npc = Ai(new Vector3(20, 0, 20));
 		Host.Step(150);
 		Assert.Equal(AICharacterState.Neutral, npc.CurrentState);
@@ -29,8 +28,7 @@ public class NpcTests
 	[Fact]
 	public void ShotNpcAndThoseWhoSeeItTurnOnTheShooter()
 	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
+		var hero = Scene.Hero();
 		Scene.Arm(SceneKit.Weapon<Fist>(Weapon.WeaponID.noWeapon), SceneKit.Weapon<Knife>(Weapon.WeaponID.knife),
 			SceneKit.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => { w.damage = 10; w.range = 50; w.maxWeaponAmmo = 5; }));
 		CharParameters_Kostil.inst.InventarDEgal = 1;
@@ -90,8 +88,7 @@ public class NpcTests
 	[Fact]
 	public void EscortedCharacterSendsBodyguardsAndFleesFromTheHero()
 	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
+		var hero = Scene.Hero();
 		var defender = SceneKit.Body("Guard", Vector3.zero, typeof(AICharacter));
 		Resources.Add("Prefabs/Guard", defender);
 		var president = SceneKit.Body("President", new Vector3(0, 0, 10), typeof(AIPresidentController)).GetComponent<AIPresidentController>();
@@ -110,8 +107,7 @@ public class NpcTests
 	[Fact]
 	public void EscapeKeepsTheNpcFleeingFromThePlayer()
 	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
+		var hero = Scene.Hero();
 		var npc = SceneKit.Body("Npc", new Vector3(0, 0, 5), typeof(AICharacter), typeof(Escape));
 		npc.SetActive(true);
 		Host.Step(100);

@@ -146,8 +146,7 @@ public class QuestKindTests
 	[Fact]
 	public void GunShopOpensPausedInItsTriggerAndCloses()
 	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
+		var hero = Scene.Hero();
 		var shop = new GameObject("Shop");
 		shop.SetActive(false);
 		shop.transform.position = new Vector3(0, 1, 3);

@@ -16,8 +16,7 @@ public class TalkAndUiTests
 	[Fact]
 	public void HeroWalkingIntoATalkTriggerTalksStepByStepAndGetsTheCameraBack()
 	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
+		var hero = Scene.Hero();
 		new GameObject("Menu", typeof(Canvas)).AddComponent<GameMenu>();
 		var ui = SceneKit.Prefab<TalkingUI>("TalkingUI", (go, t) => {
 			go.AddComponent<Canvas>();
@@ -114,8 +113,7 @@ public class TalkAndUiTests
 	[Fact]
 	public void SwapButtonMakesTheOtherHeroActiveInPlaceWithTheCameraOnHim()
 	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
+		var hero = Scene.Hero();
 		var super = SceneKit.Body("SuperHero", Vector3.zero, typeof(Inventory), typeof(GTAThirdPersonUserControl), typeof(CharacterLifeRefference));
 		super.tag = "Player";
 		super.GetComponent<CharacterLifeRefference>().targetCharacterLife = hero.GetComponent<CharLife>();

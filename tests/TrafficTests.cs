@@ -88,8 +88,7 @@ public class TrafficTests
 	[Fact]
 	public void HydrantBrokenOffByAShotStartsItsHose()
 	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
+		var hero = Scene.Hero();
 		Scene.Arm(SceneKit.Weapon<Fist>(Weapon.WeaponID.noWeapon), SceneKit.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => { w.range = 50; w.maxWeaponAmmo = 5; }));
 		CharParameters_Kostil.inst.InventarDEgal = 1;
 		CharParameters_Kostil.inst.InventarPatronsPistol = 5;

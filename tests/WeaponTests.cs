@@ -7,14 +7,6 @@ using Xunit;
 
 public class WeaponTests
 {
-	static GameObject Hero()
-	{
-		var hero = Scene.World(out var car);
-		Object.Destroy(car);
-		Host.Step();
-		return hero;
-	}
-
 	static Fist Fists() { return SceneKit.Weapon<Fist>(Weapon.WeaponID.noWeapon); }
 
 	static Knife Knife()
@@ -37,7 +29,7 @@ public class WeaponTests
 	[Fact]
 	public void NextWeaponCyclesThroughOwnedWeaponsOnly()
 	{
-		var hero = Hero();
+		var hero = Scene.Hero();
 		Scene.Arm(Fists(), Knife(), Pistol());
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		CharParameters_Kostil.inst.InventarDEgal = 1;
@@ -59,7 +51,7 @@ public class WeaponTests
 	[Fact]
 	public void PistolDamagesTheNpcInLineSpendsAmmoAndReloadsFromTheInventory()
 	{
-		var hero = Hero();
+		var hero = Scene.Hero();
 		Scene.Arm(Fists(), Knife(), Pistol());
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		var npc = Scene.Npc(new Vector3(0, 0, 6), typeof(AICharacter));
@@ -92,7 +84,7 @@ public class WeaponTests
 	[Fact]
 	public void KnifeStrikesTheCharacterInFrontAndFistsSetTheKickFlag()
 	{
-		var hero = Hero();
+		var hero = Scene.Hero();
 		Scene.Arm(Fists(), Knife(), Pistol());
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		var npc = Scene.Npc(new Vector3(0, 0, 1.2f));
@@ -136,7 +128,7 @@ public class WeaponTests
 	[Fact]
 	public void RocketGunExplodesWhereItsRayHits()
 	{
-		var hero = Hero();
+		var hero = Scene.Hero();
 		var explosion = SceneKit.Prefab<Transform>("Explosion");
 		Scene.Arm(Fists(), SceneKit.Weapon<RocketGun>(Weapon.WeaponID.rocketgun, (go, w) => { w.range = 100; w.maxWeaponAmmo = 1; w.explosion = explosion; }));
 		var wall = new GameObject("Wall");
@@ -155,7 +147,7 @@ public class WeaponTests
 	[Fact]
 	public void AimTargetComesFromTheCameraAndTurnsTheSpineAndTheCrosshairShows()
 	{
-		var hero = Hero();
+		var hero = Scene.Hero();
 		var pistol = Pistol();
 		pistol.rotateSpine = true;
 		Scene.Arm(Fists(), pistol);
