@@ -11,8 +11,8 @@ public class CharSitInCarController : MonoBehaviour{
         get => _currentCar;
         set {
             _currentCar = value;
-            // Setting a car also caches the root rigidbody; assigning null throws here, since
-            // .transform is read on it.
+            // Setting a car also caches the root rigidbody, and a car swapped under a seated
+            // character hands on its vehicle; assigning null throws here, since .transform is read.
             _carRigidbody = _currentCar.transform.root.GetComponent<Rigidbody>();
             if (_vehicle) _vehicle = _carRigidbody.GetComponent<GTAVehicleAdapter>();
         }
