@@ -13,7 +13,6 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 		public static float GetAxis(string name) { return s_Axes.TryGetValue(name, out var v) ? v : 0; }
 		public static void SetAxis(string name, float value) { s_Axes[name] = value; }
-		public static bool GetButton(string name) { return s_Pressed.ContainsKey(name); }
 		public static bool GetButtonDown(string name) { return s_Pressed.TryGetValue(name, out var f) && f == Time.frameCount - 1; }
 		public static bool GetButtonUp(string name) { return s_Released.TryGetValue(name, out var f) && f == Time.frameCount - 1; }
 

@@ -401,9 +401,7 @@ namespace UnityEngine
 		/// <summary>Host member: holds or releases a mouse button from the next frame on.</summary>
 		public static void SetMouseButton(int button, bool held) { if (held) s_Buttons.Add(button); else s_Buttons.Remove(button); }
 
-		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-		public static bool GetMouseButton(int button) { return s_Buttons.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return s_ButtonsDown.Contains(button); }
 
 		internal static void BeginFrame()

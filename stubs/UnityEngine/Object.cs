@@ -164,11 +164,6 @@ namespace UnityEngine
 		{
 			return Host.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
 		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Host.LiveObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-		}
 	}
 
 	public class Component : Object

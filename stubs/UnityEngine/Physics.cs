@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
@@ -78,7 +76,7 @@ namespace UnityEngine
 					if (a.isTrigger || b.isTrigger) {
 						Message(a, b, enter ? "OnTriggerEnter" : "OnTriggerStay", b, a);
 					} else if (enter) {
-						Message(a, b, "OnCollisionEnter", new Collision(b, ra, rb), new Collision(a, rb, ra));
+						Message(a, b, "OnCollisionEnter", new Collision(b, rb), new Collision(a, ra));
 					}
 				}
 			foreach (var pair in s_Touching.Where(p => !now.Contains(p)).ToList())
@@ -109,16 +107,14 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		internal Collision(Collider other, Rigidbody own, Rigidbody otherBody)
+		internal Collision(Collider other, Rigidbody otherBody)
 		{
 			collider = other;
 			rigidbody = otherBody;
-			relativeVelocity = (own == null ? Vector3.zero : own.velocity) - (otherBody == null ? Vector3.zero : otherBody.velocity);
 		}
 
 		public Collider collider { get; private set; }
 		public Rigidbody rigidbody { get; private set; }
-		public Vector3 relativeVelocity { get; private set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 	}
@@ -250,21 +246,19 @@ namespace UnityEngine
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
 		/// <summary>A force over a FixedJoint's breakForce breaks the joint.</summary>
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		public void AddForce(Vector3 force)
 		{
 			foreach (var joint in GetComponents<FixedJoint>())
 				if (force.magnitude > joint.breakForce)
 					Object.Destroy(joint);
 			if (isKinematic)
 				return;
-			float scale = mode == ForceMode.Force ? Time.fixedDeltaTime / mass : mode == ForceMode.Impulse ? 1 / mass : mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1;
-			velocity += force * scale;
+			velocity += force * (Time.fixedDeltaTime / mass);
 		}
 	}
 
 	public class FixedJoint : Component
 	{
 		public float breakForce = Mathf.Infinity;
-		public Rigidbody connectedBody;
 	}
 }
