@@ -29,7 +29,6 @@ public class QuestTests
 			d.goldText = Text(go, "Gold");
 			d.expText = Text(go, "Exp");
 		});
-		Resources.Add("GTADialogWindow", dialog.gameObject);
 		new GameObject("Ads").AddComponent<AdsManager>();
 		var system = new GameObject("Quests");
 		system.SetActive(false);

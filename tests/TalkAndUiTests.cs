@@ -22,7 +22,6 @@ public class TalkAndUiTests
 			go.AddComponent<Canvas>();
 			SceneKit.Set(t, "_talkingText", SceneKit.Child(go, "Text", Vector3.zero).AddComponent<Text>());
 		});
-		Resources.Add("TalkingUI", ui.gameObject);
 		var npc = Scene.Npc(new Vector3(0, 0, 6));
 		var trigger = new GameObject("Talk");
 		trigger.SetActive(false);
