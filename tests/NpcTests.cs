@@ -46,6 +46,15 @@ public class NpcTests
 		Assert.Equal(AICharacterState.Neutral, far.CurrentState);
 		Host.Step(150);
 		Assert.True(Vector3.Distance(victim.transform.position, hero.transform.position) < 2);
+
+		// Seed 14 draws 0.04: the hit standard NPC takes the one-in-ten flee branch.
+		var runner = Ai(hero.transform.position + new Vector3(0, 0, -3));
+		Host.Step();
+		Random.InitState(14);
+		runner.GetComponent<CharLife>().TakeDamage(1, hero);
+		Assert.Equal(AICharacterState.Escape, runner.CurrentState);
+		Host.Step(150);
+		Assert.True(Vector3.Distance(runner.transform.position, hero.transform.position) > 8);
 	}
 
 	[Fact]
