@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Offers its quests one by one after waitTime, starts the offered quest on accept, counts its time
-/// and enemies down, and on completion pays the gold and waits before the next offer.
+/// and enemies down, and on completion pays the gold and waits before the next offer. A quest won
+/// leaves the offers; a failed or declined one comes round again.
 /// </summary>
 public class GTAQuestSystem : MonoBehaviour
 {
@@ -51,7 +52,10 @@ public class GTAQuestSystem : MonoBehaviour
 		{
 			_timeOut -= Time.deltaTime;
 			if (_timeOut <= 0 && quests.Count > 0)
-				Offer(quests[_nextQuest++ % quests.Count]);
+			{
+				_nextQuest %= quests.Count;
+				Offer(quests[_nextQuest++]);
+			}
 			return;
 		}
 		if (!_started)
@@ -115,7 +119,11 @@ public class GTAQuestSystem : MonoBehaviour
 		if (OnQuestCompleted != null)
 			OnQuestCompleted(success);
 		if (success)
+		{
 			AchievementsManager.AddGold(quest.goldAward);
+			quests.Remove(quest);
+			_nextQuest--;
+		}
 		quest.gameObject.SetActive(false);
 		WaitNext();
 	}

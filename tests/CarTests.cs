@@ -55,6 +55,8 @@ public class CarTests
 		Assert.True(hero.GetComponent<RagdollHelper>().ragdolled);
 		Host.Step(100);
 		Assert.False(hero.GetComponent<RagdollHelper>().ragdolled);
+		Host.Step(50);
+		Assert.True(Vector3.Distance(Camera.main.transform.position, hero.transform.position) < 5);
 	}
 
 	[Fact]

@@ -95,6 +95,7 @@ public class QuestTests
 
 		new GameObject("Complete").AddComponent<CompleteBaseQuest>().Complete(true);
 		Assert.Contains("Quest completed", Notifications());
+		var shown = Object.FindObjectsOfType<UINotification>().Select(n => n.GetComponent<Canvas>()).ToList();
 		Assert.Equal("Well done", ui.doneText.text);
 		Assert.Equal(1, AdsManager.Instance.interstitialsShown);
 		Assert.Equal(300, AchievementsManager.CurrentGold);
@@ -102,7 +103,10 @@ public class QuestTests
 		Assert.False(ui.infoButton.gameObject.activeSelf);
 		Host.Step(200);
 		Assert.Empty(Notifications());
+		var listed = (System.Collections.IList)typeof(UIManager).GetField("_canvases", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		Assert.DoesNotContain(listed.Cast<object>(), c => shown.Any(n => ReferenceEquals(n, c)));
 		Assert.False(ui.doneText.gameObject.activeSelf);
+		Assert.False(ui.questButton.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -138,6 +142,8 @@ public class QuestTests
 		Assert.Contains("quest_main_04_bomb", Notifications());
 		Assert.Equal(0, AchievementsManager.CurrentGold);
 		Assert.False(ui.timeText.gameObject.activeSelf);
+		Host.Step(160);
+		Assert.True(ui.questButton.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -32,6 +32,10 @@ public class TalkAndUiTests
 		SceneKit.Set(talk, "_actors", new List<Animator> { npc.GetComponent<Animator>() });
 		trigger.SetActive(true);
 		var rig = Camera.main.transform.parent;
+		var expired = UINotification.ShowNotification(null, "a", 0.1f, false, null, UINotificationParameters.TopSmall);
+		var open = UINotification.ShowNotification(null, "b", 60, false, null, UINotificationParameters.TopSmall);
+		Host.Step(10);
+		Assert.False(expired);
 
 		CrossPlatformInputManager.SetAxis("Vertical", 1);
 		TalkingUI panel = null;
@@ -41,6 +45,7 @@ public class TalkAndUiTests
 		}
 		CrossPlatformInputManager.SetAxis("Vertical", 0);
 		Assert.NotNull(panel);
+		Assert.True(panel.GetComponent<Canvas>().sortingOrder > open.GetComponent<Canvas>().sortingOrder);
 		Assert.Null(Camera.main.transform.parent);
 		Assert.False(GameMenu.Instance.GetComponent<Canvas>().enabled);
 		Assert.True(hero.GetComponent<Rigidbody>().isKinematic);

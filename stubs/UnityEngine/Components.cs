@@ -25,7 +25,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
-		readonly Dictionary<Transform, Quaternion> m_Bones = new Dictionary<Transform, Quaternion>();
+		readonly Dictionary<Transform, (Vector3, Quaternion)> m_Bones = new Dictionary<Transform, (Vector3, Quaternion)>();
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public bool applyRootMotion;
 
@@ -43,7 +43,7 @@ namespace UnityEngine
 		{
 			var t = transform.Walk().FirstOrDefault(x => x.name == bone.ToString());
 			if (t != null && !m_Bones.ContainsKey(t))
-				m_Bones[t] = t.localRotation;
+				m_Bones[t] = (t.localPosition, t.localRotation);
 			return t;
 		}
 
@@ -54,7 +54,7 @@ namespace UnityEngine
 				if (a.enabled)
 					foreach (var b in a.m_Bones)
 						if (b.Key)
-							b.Key.localRotation = b.Value;
+							(b.Key.localPosition, b.Key.localRotation) = b.Value;
 		}
 	}
 

@@ -243,14 +243,18 @@ namespace UnityEngine
 				s_Destroys.Add((obj, Time.time + t));
 		}
 
-		static void DestroyNow(Object obj)
+		static void DestroyNow(Object obj, bool farewell = true)
 		{
 			if (obj.m_Destroyed)
 				return;
 			if (obj is GameObject go) {
-				foreach (var t in go.transform.Walk().Reverse().ToList())
-					foreach (var c in t.gameObject.m_Components.ToList())
-						DestroyNow(c);
+				var components = go.transform.Walk().Reverse().SelectMany(t => t.gameObject.m_Components.ToList()).ToList();
+				// Every OnDestroy of the object runs while its other components are still there.
+				foreach (var mb in components.OfType<MonoBehaviour>())
+					if (!mb.m_Destroyed)
+						Farewell(mb);
+				foreach (var c in components)
+					DestroyNow(c, false);
 				foreach (var t in go.transform.Walk().ToList())
 					t.gameObject.m_Destroyed = true;
 				if (go.transform.parent != null)
@@ -258,17 +262,21 @@ namespace UnityEngine
 				return;
 			}
 			if (obj is Component comp && !(comp is Transform)) {
-				if (comp is MonoBehaviour mb) {
-					if (mb.m_Awoken && mb.enabled && mb.gameObject.activeInHierarchy)
-						Send(mb, "OnDisable");
-					if (mb.m_Awoken)
-						Call(mb, "OnDestroy");
-					StopCoroutines(c => c.m_Owner == mb);
-					CancelInvoke(mb, null);
-				}
+				if (farewell && comp is MonoBehaviour mb)
+					Farewell(mb);
 				comp.gameObject.m_Components.Remove(comp);
 			}
 			obj.m_Destroyed = true;
+		}
+
+		static void Farewell(MonoBehaviour mb)
+		{
+			if (mb.m_Awoken && mb.enabled && mb.gameObject.activeInHierarchy)
+				Send(mb, "OnDisable");
+			if (mb.m_Awoken)
+				Call(mb, "OnDestroy");
+			StopCoroutines(c => c.m_Owner == mb);
+			CancelInvoke(mb, null);
 		}
 
 		// ---- Instantiate: a new object of each component type, then its serialized fields copied,
