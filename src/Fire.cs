@@ -28,7 +28,7 @@ public class Fire : MonoBehaviour
             other.gameObject.GetComponent<IFire>().DealFireDamage(damage);
             // The child check allows one fire per target; without it, a new copy would be made
             // every physics step.
-            if(other.gameObject.GetComponent<IFire>().FireResistance == 0 && other.transform.GetComponentsInChildren<Fire>().Length == 0)
+            if(other.gameObject.GetComponent<IFire>().FireResistance <= 0 && other.transform.GetComponentsInChildren<Fire>().Length == 0)
             {
                 // Cloning this object means the spread fire keeps the same damage and lifeTime
                 // settings.

@@ -38,7 +38,7 @@ public class ItemTests
 		target.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
 		var flame = target.AddComponent<FlameObject>();
 		SceneKit.Set(flame, "health", 1000f);
-		SceneKit.Set(flame, "maxFireResistance", 20f);
+		SceneKit.Set(flame, "maxFireResistance", 25f);
 		CharParameters_Kostil.inst.InventarMolotov = 3;
 		Scene.Press("NextWeapon");
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();

@@ -21,6 +21,13 @@ public class WeaponTests
 		});
 	}
 
+	/// <summary>The fire spot points within about 3.5 degrees of the point.</summary>
+	static bool AimsAt(Weapon gun, Vector3 point)
+	{
+		var spot = ((RangedWeapon)gun).fireSpot;
+		return Vector3.Dot(spot.forward, (point - spot.position).normalized) > 0.998f;
+	}
+
 	static void Next()
 	{
 		Scene.Press("NextWeapon");
@@ -33,6 +40,7 @@ public class WeaponTests
 		Scene.Arm(Fists(), Knife(), Pistol());
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		CharParameters_Kostil.inst.InventarDEgal = 1;
+		CharParameters_Kostil.inst.InventarPatronsPistol = 20;
 		Next();
 		Assert.Equal(Weapon.WeaponID.pistol, tpc.currentWeapon.weaponID);
 		CharParameters_Kostil.inst.InventarKnife = 1;
@@ -46,21 +54,30 @@ public class WeaponTests
 		Assert.Equal(Weapon.WeaponID.pistol, tpc.currentWeapon.weaponID);
 		Assert.True(tpc.currentWeapon.transform.IsChildOf(hero.transform));
 		Assert.Single(hero.GetComponentsInChildren<Weapon>());
+		Assert.Equal(20, tpc.currentWeapon.WeaponAmmo + CharParameters_Kostil.inst.InventarPatronsPistol);
 	}
 
 	[Fact]
 	public void PistolDamagesTheNpcInLineSpendsAmmoAndReloadsFromTheInventory()
 	{
 		var hero = Scene.Hero();
-		Scene.Arm(Fists(), Knife(), Pistol());
+		var gun = Pistol();
+		gun.rotateSpine = true;
+		Scene.Arm(Fists(), Knife(), gun);
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
-		var npc = Scene.Npc(new Vector3(0, 0, 6), typeof(AICharacter));
 		CharParameters_Kostil.inst.InventarDEgal = 1;
 		CharParameters_Kostil.inst.InventarPatronsPistol = 5;
 		Next();
 		var pistol = tpc.currentWeapon;
 		Assert.Equal(2, pistol.WeaponAmmo);
 		Assert.Equal(3, CharParameters_Kostil.inst.InventarPatronsPistol);
+		Host.Step(60);
+		// Under the crosshair, left of the line that the unturned gun fires along.
+		var cam = Camera.main.transform;
+		var point = cam.position + cam.forward * 10;
+		var npc = Scene.Npc(new Vector3(point.x, 0, point.z));
+		Host.Step(40);
+		Assert.True(AimsAt(pistol, tpc.AimTargetPos));
 
 		CrossPlatformInputManager.SetButtonDown("Fire1");
 		Host.Step();
@@ -150,7 +167,8 @@ public class WeaponTests
 		var hero = Scene.Hero();
 		var pistol = Pistol();
 		pistol.rotateSpine = true;
-		Scene.Arm(Fists(), pistol);
+		var rifle = SceneKit.Weapon<Automatic>(Weapon.WeaponID.automatic, (go, w) => w.rotateSpine = true);
+		Scene.Arm(Fists(), Knife(), pistol, rifle);
 		var tpc = hero.GetComponent<GTAThirdPersonCharacter>();
 		var crosshair = Scene.Image("Crosshair");
 		crosshair.gameObject.AddComponent<TargetImage>();
@@ -175,5 +193,13 @@ public class WeaponTests
 		tpc.AimTargetPos = hero.transform.position + new Vector3(10, 1.5f, 3);
 		Host.Step(20);
 		Assert.True(Vector3.Dot(spine.forward, Vector3.right) > 0.3f);
+		Host.Step(30);
+		Assert.True(AimsAt(tpc.currentWeapon, tpc.AimTargetPos));
+
+		// The next gun, taken while the hand is turned, aims as well.
+		CharParameters_Kostil.inst.InventarAk47 = 1;
+		tpc.TakeGun();
+		Host.Step(50);
+		Assert.True(AimsAt(tpc.currentWeapon, tpc.AimTargetPos));
 	}
 }

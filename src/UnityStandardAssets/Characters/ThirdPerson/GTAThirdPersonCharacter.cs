@@ -25,6 +25,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		public Weapon currentWeapon;
 
 		private Vector3 _aimTargetPos;
+		private Vector3 _aimError;
 		private Rigidbody _rigidbody;
 		private Animator _animator;
 		private RagdollHelper _ragdoll;
@@ -73,11 +74,19 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				staminaParam = Mathf.Min(maxStamina, staminaParam + staminaRecovery * Time.fixedDeltaTime);
 		}
 
+		void Update()
+		{
+			// Measured while the bones still hold the last frame's aim, so the error settles.
+			RangedWeapon ranged = currentWeapon as RangedWeapon;
+			if (ranged != null)
+				_aimError = ranged.InverseTransformPointByFireSpot(_aimTargetPos);
+		}
+
 		void LateUpdate()
 		{
 			RangedWeapon ranged = currentWeapon as RangedWeapon;
 			if (ranged != null && ranged.rotateSpine && _aimController != null)
-				_aimController.ManualUpdate(ranged.InverseTransformPointByFireSpot(_aimTargetPos));
+				_aimController.ManualUpdate(_aimError);
 		}
 
 		bool Ragdolled
@@ -204,7 +213,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		}
 
 		/// <summary>
-		/// Takes the next owned weapon from the inventory into the hand and drops the current one.
+		/// Takes the next owned weapon from the inventory into the hand and drops the current one,
+		/// handing its unspent magazine back.
 		/// </summary>
 		public void TakeGun()
 		{
@@ -213,6 +223,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			if (currentWeapon != null)
 			{
 				currentWeapon.StopAttack();
+				if (_inventory != null)
+					_inventory.AddBullets(id, currentWeapon.WeaponAmmo);
 				Destroy(currentWeapon.gameObject);
 				currentWeapon = null;
 			}
@@ -220,7 +232,6 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				return;
 			currentWeapon = Instantiate(next, hand);
 			currentWeapon.transform.localPosition = Vector3.zero;
-			currentWeapon.transform.rotation = transform.rotation;
 			currentWeapon.WeaponAmmo = TakeBullets(currentWeapon, currentWeapon.maxWeaponAmmo);
 			JoinWeapon(currentWeapon);
 		}
