@@ -78,7 +78,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		{
 			// Measured while the bones still hold the last frame's aim, so the error settles.
 			RangedWeapon ranged = currentWeapon as RangedWeapon;
-			if (ranged != null)
+			if (ranged != null && ranged.rotateSpine)
 				_aimError = ranged.InverseTransformPointByFireSpot(_aimTargetPos);
 		}
 
