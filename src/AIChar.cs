@@ -160,7 +160,7 @@ public class AIChar : MonoBehaviour {
                 else
                 {
                     character.Attake(0);
-                    timeBetweenAtacke += interval;
+                    timeBetweenAtacke = Mathf.Min(timeBetweenAtacke + interval, pauseBetweenAtacke);
                 }
             }
             else

@@ -135,7 +135,7 @@ public class AICharacter : MonoBehaviour
             case AICharacterState.Neutral:
 
 				// Zero marks no point chosen; GetWayPoint also returns zero when blocked, so a
-				// blocked pick is retried next step.
+				// blocked pick is retried next step, and the NPC waits until then.
 				if (followPoint == Vector3.zero) {
 					Vector3 dir = Random.insideUnitSphere;
 					dir.y = 0;
@@ -144,7 +144,8 @@ public class AICharacter : MonoBehaviour
 					followPoint = GetWayPoint (tform.forward, 10);
 				}
 
-				MoveToPoint (followPoint, walkSpeed);
+				if (followPoint != Vector3.zero)
+					MoveToPoint (followPoint, walkSpeed);
                 break;
             case AICharacterState.Patrol:
 				if (patrolPoints.Length > 0) {
@@ -282,7 +283,8 @@ public class AICharacter : MonoBehaviour
 						followPoint = GetWayPoint (tform.forward, 10);
 					}
 
-					MoveToPoint (followPoint, runSpeed);
+					if (followPoint != Vector3.zero)
+						MoveToPoint (followPoint, runSpeed);
 				} else {
 					ChangeState(previousState);
 				}
@@ -440,6 +442,7 @@ public class AICharacter : MonoBehaviour
 	public void Follow(Vector3 point)
 	{
 		followPoint = point;
+		followTarget = null;
 		ChangeState(AICharacterState.Follow);
 	}
 

@@ -13,6 +13,8 @@ public class CarInteractiveDoor : MonoBehaviour
 		{
 			if (_isOpened != value)
 			{
+				// A swing still running is stopped, so only the new one turns the door.
+				StopAllCoroutines();
 				if (value)
 				{
 					StartCoroutine(OpenDoor());

@@ -7,7 +7,8 @@ public class FractionMap : ScriptableObject
 {
 	private static FractionMap instance;
 
-	public int[,] fractions;
+	// Flat, row by row, because Unity serializes no two-dimensional array.
+	public int[] fractions;
 
     private FractionMap() { }
 
@@ -25,8 +26,8 @@ public class FractionMap : ScriptableObject
 
 			// The table is resized to the enum's member count, e.g. 3 fractions give a 3x3 table;
 			// resizing discards all stored relations.
-			if(instance.fractions == null || instance.fractions.GetLength(0) != maxFraction)
-				instance.fractions = new int[maxFraction, maxFraction];
+			if(instance.fractions == null || instance.fractions.Length != maxFraction * maxFraction)
+				instance.fractions = new int[maxFraction * maxFraction];
 
 			return instance;
 		}
@@ -38,11 +39,11 @@ public class FractionMap : ScriptableObject
 
 	public int GetRelation(NPCFraction a, NPCFraction b)
 	{
-		return fractions[(int)a, (int)b];
+		return fractions[(int)a * System.Enum.GetNames(typeof(NPCFraction)).Length + (int)b];
 	}
 
 	public void SetRelation(NPCFraction a, NPCFraction b, int relation)
 	{
-		fractions[(int)a, (int)b] = relation;
+		fractions[(int)a * System.Enum.GetNames(typeof(NPCFraction)).Length + (int)b] = relation;
 	}
 }

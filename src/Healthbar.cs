@@ -32,8 +32,9 @@ public class Healthbar : MonoBehaviour
     {
         if (dObj != null)
         {
-            // OnEnable runs before Start, so the handler is attached a second time here and
-            // UpdateHealthBar runs twice per change.
+            // OnEnable runs before Start and has attached the handler already; it is taken off
+            // first so that it is attached once.
+            dObj.OnHealthChanged -= UpdateHealthBar;
             dObj.OnHealthChanged += UpdateHealthBar;
         }
 

@@ -19,12 +19,12 @@ public class MolotovBottle : MonoBehaviour
 
     /// <summary>
     /// Any collision spawns the fire at the bottle's position and destroys the bottle in the same
-    /// call.
+    /// call; the sound plays on at that point.
     /// </summary>
     private void OnCollisionEnter(Collision other)
     {
         Instantiate(firePrefab, transform.position, default(Quaternion));
-		audioSource.Play ();
+		AudioSource.PlayClipAtPoint (audioSource.clip, transform.position, audioSource.volume);
         Destroy(this.gameObject);
     }
 }

@@ -15,10 +15,14 @@ public class NPCEventListener : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Unsubscribes so the master's delegates don't keep this destroyed object alive.
-        NPCEventMaster.Instance.OnNPCSpawned -= OnNPCSpawned;
-        NPCEventMaster.Instance.OnNPCDamaged -= OnNPCDamaged;
-        NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
+        // Unsubscribes so the master's delegates don't keep this destroyed object alive; a master
+        // destroyed first holds none.
+        if (NPCEventMaster.Instance != null)
+        {
+            NPCEventMaster.Instance.OnNPCSpawned -= OnNPCSpawned;
+            NPCEventMaster.Instance.OnNPCDamaged -= OnNPCDamaged;
+            NPCEventMaster.Instance.OnNPCDied -= OnNPCDied;
+        }
     }
 
     void OnNPCDied(CharLife charLife)

@@ -95,6 +95,7 @@ public class QuestUI : MonoBehaviour {
 
     void OnSubQuestHide()
     {
+		_subQuestMode = false;
         _subQuestButton.gameObject.SetActive(false);
         _subInfoButton.gameObject.SetActive(false);
     }

@@ -38,7 +38,7 @@ public class RangedWeapon : Weapon
 		// Empty magazine: no sound, flash, ray or ammo change.
 		if (weaponAmmo == 0)
 			return;
-		weaponAmmo -= bulletsConsumedPerShot;
+		weaponAmmo = Mathf.Max (0, weaponAmmo - bulletsConsumedPerShot);
 
 		audioSource.volume = MSound.volume;
 		// Stop then Play restarts the shot sound from its start on every shot.

@@ -14,7 +14,7 @@ public class RocketGun : RangedWeapon {
 
 		if (weaponAmmo == 0)
 			return;
-		weaponAmmo -= bulletsConsumedPerShot;
+		weaponAmmo = Mathf.Max (0, weaponAmmo - bulletsConsumedPerShot);
 		audioSource.Stop ();
 
 		audioSource.Play ();

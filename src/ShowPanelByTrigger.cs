@@ -19,9 +19,8 @@ public class ShowPanelByTrigger : MonoBehaviour
         {
             panel.gameObject.SetActive(true);
             AppInfo.Instance.Pause = true;
+            MediatorUnityAnalytics.OpenGunshop(AchievementsManager.CurrentLvl, AchievementsManager.CurrentGold);
         }
-		// The analytics event is sent for any collider entering, not only the player.
-		MediatorUnityAnalytics.OpenGunshop(AchievementsManager.CurrentLvl, AchievementsManager.CurrentGold);
     }
 
     void OnTriggerExit(Collider c)

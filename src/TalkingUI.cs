@@ -12,10 +12,12 @@ public class TalkingUI : MonoBehaviour {
 
 	private TalkingWithNPC _talkingWithNPC;
 	private static TalkingUI _instance;
+	// The talk that Show opens the panel for; the panel wakes inside Instantiate.
+	private static TalkingWithNPC _showFor;
 
 	private void Awake()
 	{
-		_talkingWithNPC = FindObjectOfType<TalkingWithNPC>();
+		_talkingWithNPC = _showFor;
 	}
 
 	private void OnEnable()
@@ -49,12 +51,13 @@ public class TalkingUI : MonoBehaviour {
 		StartCoroutine(PrintMessage(step.message));
 	}
 
-	public static void Show()
+	public static void Show(TalkingWithNPC talkingWithNPC)
 	{
 		// At most one panel exists; Close clears the reference to allow another.
 		if(_instance != null)
 			return;
 
+		_showFor = talkingWithNPC;
 		_instance = Instantiate(Resources.Load<TalkingUI>("TalkingUI"));
 		UIManager.SetToFront(_instance.GetComponent<Canvas>());
 	}

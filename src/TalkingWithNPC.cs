@@ -30,8 +30,8 @@ public class TalkingWithNPC : MonoBehaviour
 	Transform _cameraContainer;
 
 	/// <summary>
-	/// Index of the next step to show; it is never reset, so a second conversation on the same
-	/// object ends at once.
+	/// Index of the next step to show; above zero only while a conversation runs, as EndTalking
+	/// resets it.
 	/// </summary>
 	int _stepID = 0;
 
@@ -131,6 +131,7 @@ public class TalkingWithNPC : MonoBehaviour
 
 	public void EndTalking()
 	{
+		_stepID = 0;
 		if (OnEndTalking != null)
 			OnEndTalking.Invoke();
 		
@@ -161,12 +162,13 @@ public class TalkingWithNPC : MonoBehaviour
 
 	private void OnTriggerEnter(Collider col)
 	{
-		// The root is checked so that any child collider of the player starts the talk.
+		// The root is checked so that any child collider of the player starts the talk; the
+		// player's other colliders entering during the talk start nothing.
 		if (col.transform.root.CompareTag("Player"))
 		{
-			if (_steps.Count == 0)
+			if (_steps.Count == 0 || _stepID > 0)
 				return;
-			TalkingUI.Show();
+			TalkingUI.Show(this);
 			StartTalking();
 		}
 	}

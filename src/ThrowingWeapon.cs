@@ -38,7 +38,7 @@ public class ThrowingWeapon : Weapon
 
 		if (weaponAmmo == 0)
 			return;
-		weaponAmmo -= bulletsConsumedPerShot;
+		weaponAmmo = Mathf.Max (0, weaponAmmo - bulletsConsumedPerShot);
 		audioSource.Stop ();
 
 		audioSource.Play ();

@@ -35,6 +35,12 @@ public class HeroTests
 		Scene.Press("Jump");
 		Host.Step(10);
 		Assert.Equal(0f, hero.transform.position.y, 3);
+		// With no camera tagged as main the controls still answer.
+		Camera.main.tag = "Untagged";
+		hero.GetComponent<GTAThirdPersonCharacter>().staminaParam = 1;
+		Scene.Press("Jump");
+		Host.Step(10);
+		Assert.True(hero.transform.position.y > 0.5f);
 	}
 
 	[Fact]

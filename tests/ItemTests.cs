@@ -78,6 +78,10 @@ public class ItemTests
 		Assert.Equal(1f, healthbar.healthbar.color.a);
 		Host.Step(120);
 		Assert.Equal(0f, healthbar.healthbar.color.a, 2);
+		bar.SetActive(false);
+		life.TakeDamage(10, npc, 0);
+		Assert.Equal(0.7f, healthbar.healthbar.fillAmount, 3);
+		bar.SetActive(true);
 
 		life.TakeDamage(80, npc, 0.2f);
 		Assert.Same(life, died);

@@ -149,7 +149,9 @@ public class NpcTests
 		FractionMap.Instance.SetRelation(NPCFraction.StandartNPC, NPCFraction.Bandit, -1);
 		Assert.Equal(-1, FractionMap.Instance.GetRelation(NPCFraction.StandartNPC, NPCFraction.Bandit));
 		Assert.Equal(0, FractionMap.Instance.GetRelation(NPCFraction.Bandit, NPCFraction.StandartNPC));
-		Assert.Equal(2, map.fractions.GetLength(0));
+		Assert.Equal(4, map.fractions.Length);
+		// A serialized copy, as the asset in Resources is, keeps the relations.
+		Assert.Equal(-1, Object.Instantiate(map).GetRelation(NPCFraction.StandartNPC, NPCFraction.Bandit));
 	}
 
 	[Fact]

@@ -23,6 +23,9 @@ public class TalkAndUiTests
 			SceneKit.Set(t, "_talkingText", SceneKit.Child(go, "Text", Vector3.zero).AddComponent<Text>());
 		});
 		var npc = Scene.Npc(new Vector3(0, 0, 6));
+		// Another talk elsewhere, and a second collider on the hero.
+		SceneKit.Set(new GameObject("OtherTalk").AddComponent<TalkingWithNPC>(), "_steps", new List<TalkingWithNPC.TalkingStep> { Step("Bye", false) });
+		SceneKit.Child(hero, "Hand", new Vector3(0, 1, 0.15f)).AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
 		var trigger = new GameObject("Talk");
 		trigger.SetActive(false);
 		trigger.transform.position = new Vector3(0, 1, 3);

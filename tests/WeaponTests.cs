@@ -99,6 +99,23 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void AGunSpendingTwoRoundsAShotStopsAtAnEmptyMagazineAndReloads()
+	{
+		var hero = Scene.Hero();
+		Scene.Arm(Fists(), Knife(), SceneKit.Weapon<Pistol>(Weapon.WeaponID.pistol, (go, w) => {
+			w.range = 50; w.maxWeaponAmmo = 3; w.bulletsConsumedPerShot = 2; w.reloadingTime = 1; w.shootingFrequency = 0.25f;
+		}));
+		CharParameters_Kostil.inst.InventarDEgal = 1;
+		CharParameters_Kostil.inst.InventarPatronsPistol = 6;
+		Next();
+		var pistol = hero.GetComponent<GTAThirdPersonCharacter>().currentWeapon;
+		CrossPlatformInputManager.SetButtonDown("Fire1");
+		Host.Step(30);
+		Assert.Equal(0, pistol.WeaponAmmo);
+		Assert.True(pistol.reloading);
+	}
+
+	[Fact]
 	public void KnifeStrikesTheCharacterInFrontAndFistsSetTheKickFlag()
 	{
 		var hero = Scene.Hero();

@@ -22,6 +22,8 @@ namespace UnityEngine
 
 	public class Sprite : Object { }
 
+	public class AudioClip : Object { }
+
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
@@ -61,8 +63,10 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
+		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 		public void Stop() { isPlaying = false; }
 	}
 

@@ -210,6 +210,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson {
             }
 
             RaycastHit hit;
+            if (Camera.main == null)
+                return;
             Transform cT = Camera.main.transform;
             // The ray starts 3 units in front of the camera so it does not hit the player; with no
             // hit within 100 units the aim point is placed 1000 units ahead.
