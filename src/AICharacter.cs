@@ -323,8 +323,8 @@ public class AICharacter : MonoBehaviour
 
 	void OnNPCDamaged(CharLife charLife, GameObject source)
 	{
-		CharLife sourceChar = source.GetComponent<CharLife>() as CharLife;
-		AICharacter sourceAI = source.GetComponent<AICharacter>() as AICharacter;
+		CharLife sourceChar = source.GetComponent<CharLife>();
+		AICharacter sourceAI = source.GetComponent<AICharacter>();
 
 		// Проверяем фракцию на случай попадания в своего напарника
 		if (sourceAI && fraction == sourceAI.fraction) {
@@ -335,11 +335,11 @@ public class AICharacter : MonoBehaviour
 			return;
 		}
 
-		CarLife carLife = source.GetComponentInParent<CarLife>() as CarLife;
-		RCC_CarControllerV3 carController = source.GetComponentInParent<RCC_CarControllerV3>() as RCC_CarControllerV3;
+		CarLife carLife = source.GetComponentInParent<CarLife>();
+		RCC_CarControllerV3 carController = source.GetComponentInParent<RCC_CarControllerV3>();
 
         // Получаем оружие
-        Weapon weapon = source.GetComponent<Weapon>() as Weapon;
+        Weapon weapon = source.GetComponent<Weapon>();
 
 		// Direct victims always react; bystanders react only to sources within visionRadius.
 		if (charLife == this.charLife) {

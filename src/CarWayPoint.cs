@@ -23,7 +23,7 @@ public class CarWayPoint : MonoBehaviour {
 	void CloneWaypoint() {
 		// The clone starts with no links and is linked from this point, extending the chain by
 		// one.
-		CarWayPoint wp = Instantiate(this, transform.position, transform.rotation) as CarWayPoint;
+		CarWayPoint wp = Instantiate(this, transform.position, transform.rotation);
 		wp.list_otm.Clear();
 		list_otm.Add(wp);
 		wp.transform.SetParent(transform.parent);

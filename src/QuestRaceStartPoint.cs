@@ -27,7 +27,7 @@ public class QuestRaceStartPoint : MonoBehaviour {
 						finish_point.GetComponent<IndicateObjOnMap> ().enabled = true;
 						finish_point.GetComponent<Collider> ().enabled = true;
 
-						Transform t = Instantiate (enemieCarPref, transform.position, transform.rotation) as Transform;
+						Transform t = Instantiate (enemieCarPref, transform.position, transform.rotation);
 						RCC_AICarController ai = t.gameObject.AddComponent<RCC_AICarController> ();
 						RCC_CarControllerV3 rcc = t.gameObject.GetComponent<RCC_CarControllerV3> ();
 						rcc.canControl = true;

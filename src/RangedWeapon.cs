@@ -63,7 +63,7 @@ public class RangedWeapon : Weapon
 
 					// Blood marks a character hit, and a non-null hitTransform stops the sparks
 					// below.
-					hitTransform = (Transform)Instantiate (blood, hit.point, default(Quaternion));
+					hitTransform = Instantiate (blood, hit.point, default(Quaternion));
 					Destroy (hitTransform.gameObject, 0.5f);
 				}
 				if (hit.rigidbody != null)
@@ -72,7 +72,7 @@ public class RangedWeapon : Weapon
 			}
 			// Any other hit, including geometry without a rigidbody, spawns sparks for 0.3 s.
 			if (hitTransform == null) {
-				hitTransform = (Transform)Instantiate (sparks, hit.point, default(Quaternion));
+				hitTransform = Instantiate (sparks, hit.point, default(Quaternion));
 				Destroy (hitTransform.gameObject, 0.3f);
 			}
 		}
