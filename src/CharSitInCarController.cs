@@ -243,8 +243,7 @@ public class CharSitInCarController : MonoBehaviour{
 		// 0.3 is a squared distance, about 0.55 units.
 		if (curDist > 0.3f)
 		{
-			Vector3 vel = distance.normalized;
-			moveDir = vel;
+			moveDir = distance.normalized;
 
 		}
 		else

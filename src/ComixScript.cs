@@ -56,7 +56,7 @@ public class ComixScript : MonoBehaviour {
 	}
 	private void LoadComix()
 	{
-		comixShown = PlayerPrefs.GetInt("ComisShown", 0) == 1 ? true : false;
+		comixShown = PlayerPrefs.GetInt("ComisShown", 0) == 1;
 	}
 
 	private void NextComix()

@@ -43,7 +43,7 @@ public class GTAVehicleAdapter : MonoBehaviour {
 			go.transform.SetParent(transform);
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localEulerAngles = Vector3.zero;
-			CarSeatsSystem temp = go.AddComponent<CarSeatsSystem>();
+			go.AddComponent<CarSeatsSystem>();
 		}
 	}
 

@@ -19,8 +19,6 @@ public class IsQuestCompleteShowNotification : MonoBehaviour {
 
     public string idNotifaction = "quest_main_04_bomb";
 
-    static UINotification.UINotificationClickHandler mk;
-
     void QuestComplete(bool result)
     {
         UINotification.ShowNotification(null, XLocalization.Get(idNotifaction), 3f, false, delegate () { },

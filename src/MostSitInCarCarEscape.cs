@@ -13,8 +13,6 @@ public class MostSitInCarCarEscape : MonoBehaviour {
 
     public GameObject carPersuit;
 
-    static UINotification.UINotificationClickHandler mm;
-
     public string idNotifaction_setInCar = "Sit in the car";
 
     private void Start()

@@ -77,7 +77,6 @@ public class TalkingWithNPC : MonoBehaviour
 		Animator player = GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>();
 		Vector3 pc = player.transform.position;
 		player.runtimeAnimatorController = _talkingAnimator;
-		var scr = player.GetComponents<MonoBehaviour>();
 		player.GetComponent<Rigidbody>().isKinematic = true;
 		player.transform.position = pc;
 
@@ -101,7 +100,7 @@ public class TalkingWithNPC : MonoBehaviour
 		if (_steps[_stepID].actorIsPlayer)
 		{
 			t = GameObject.FindGameObjectWithTag("Player").transform;
-			var pos = t.transform.position;
+			var pos = t.position;
 			foreach (var a in _actors)
 			{
 				a.transform.LookAt(pos);
@@ -114,15 +113,15 @@ public class TalkingWithNPC : MonoBehaviour
 			GameObject.FindGameObjectWithTag("Player").transform.LookAt(t.position);
 		}
 
-		var pos1 = t.transform.position;
+		var pos1 = t.position;
 		t.GetComponent<Animator>().SetTrigger("StartTalking");
 		t.GetComponent<Animator>().SetFloat("BlendTalking", UnityEngine.Random.Range(0f,1f));
-		t.transform.position = pos1;
+		t.position = pos1;
 		
 		// Frames the speaker from 1.5 units ahead, 1 to the right and 1.5 up, looking at a point
 		// 1.2 units above its pivot.
-		Camera.main.transform.transform.position = t.position + t.forward * 1.5f + t.right + t.up*1.5f;
-		Camera.main.transform.transform.LookAt(t.position+t.up*1.2f);
+		Camera.main.transform.position = t.position + t.forward * 1.5f + t.right + t.up*1.5f;
+		Camera.main.transform.LookAt(t.position+t.up*1.2f);
 
 		if (OnNextStep != null)
 			OnNextStep.Invoke(_steps[_stepID]);

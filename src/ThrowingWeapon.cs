@@ -43,9 +43,8 @@ public class ThrowingWeapon : Weapon
 
 		audioSource.Play ();
 
-		Vector3 spawnTransform = transform.position;
 		// The missile spawns 0.3 units in front of the character root.
-		GameObject go = Instantiate(itemPrefab, spawnTransform + transform.root.forward * 0.3f, default(Quaternion));
+		GameObject go = Instantiate(itemPrefab, transform.position + transform.root.forward * 0.3f, default(Quaternion));
 		// Example: missileDirection (1, 0.5, 0) with magnitude 10 gives velocity 10·forward +
 		// 5·up.
 		go.GetComponent<Rigidbody> ().velocity =

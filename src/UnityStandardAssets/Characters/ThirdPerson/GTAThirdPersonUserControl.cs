@@ -156,8 +156,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson {
         private void FixedUpdate()
         {
             // read inputs
-            float h = 0;
-            h = CrossPlatformInputManager.GetAxis(_horizontal);
+            float h = CrossPlatformInputManager.GetAxis(_horizontal);
             // Horizontal mouse movement is added to the horizontal axis at 0.7 weight, then
             // clamped: axis 0.8 plus mouse 1 gives 1.5, clamped to 1.
             h += CrossPlatformInputManager.GetAxis(_mouseX) * 0.7f;
