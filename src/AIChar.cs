@@ -7,7 +7,7 @@ using UnityStandardAssets.Characters.ThirdPerson;
 /// </summary>
 public class AIChar : MonoBehaviour {
     public GTAThirdPersonCharacter character { get; private set; }
-    private float t1 = 0;
+    private float timer = 0;
     private float interval = 1;
     private Vector3 target_pos;
 
@@ -33,7 +33,7 @@ public class AIChar : MonoBehaviour {
         character = GetComponent<GTAThirdPersonCharacter>();
         target_pos = Vector3.zero;
         // A random phase spreads the once-per-second checks of many AIs over different frames.
-        t1 = interval*UnityEngine.Random.value;
+        timer = interval*UnityEngine.Random.value;
 	}
 
     public void SetAttakedTarged(Transform t)
@@ -45,7 +45,7 @@ public class AIChar : MonoBehaviour {
     public void FigthingOn()
     {
         fighting_mode_ai = true;
-        t1 = interval*UnityEngine.Random.value;
+        timer = interval*UnityEngine.Random.value;
         // Fighting makes the AI move at full speed (1) rather than the wander speed of 0.3.
         speed = 1f;
     }
@@ -123,10 +123,10 @@ public class AIChar : MonoBehaviour {
                 character.Move(Vector3.zero, false, false);
             }
         }
-        t1 += Time.deltaTime;
-        if (t1 < interval)
+        timer += Time.deltaTime;
+        if (timer < interval)
             return;
-        t1 = 0;
+        timer = 0;
         if (fighting_mode_ai)
         {
             if (!rangedWeapon)

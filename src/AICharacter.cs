@@ -244,12 +244,12 @@ public class AICharacter : MonoBehaviour
 					}
 					if (!ragdoll.ragdolled) {
 						if (followTarget.GetComponent<Rigidbody> ().velocity.magnitude < 5 && getoutTimer >=  getoutDelay) {
-							foreach (GTAThirdPersonCharacter car in FindObjectsOfType<GTAThirdPersonCharacter> ()) {
+							foreach (GTAThirdPersonCharacter character in FindObjectsOfType<GTAThirdPersonCharacter> ()) {
 								// Only the character seated in this specific vehicle is unseated
 								// and then attacked.
-								if (car.SitInCarController != null && car.SitInCarController.Vehicle && car.SitInCarController.Vehicle.transform.GetInstanceID () == followTarget.GetInstanceID ()) {
-									car.SitInCar (null);
-									Attack (car.transform);
+								if (character.SitInCarController != null && character.SitInCarController.Vehicle && character.SitInCarController.Vehicle.transform.GetInstanceID () == followTarget.GetInstanceID ()) {
+									character.SitInCar (null);
+									Attack (character.transform);
 								}
 							}
 							getoutTimer = 0;

@@ -10,7 +10,7 @@ using UnityStandardAssets.Characters.ThirdPerson;
 public class AIPresidentController : MonoBehaviour
 {
     public GTAThirdPersonCharacter character { get; private set; }
-    private float t1 = 0;
+    private float timer = 0;
     private float interval = 1;
     private Vector3 target_pos;
     private float speed = 0.3f;
@@ -35,7 +35,7 @@ public class AIPresidentController : MonoBehaviour
         speed = 0.3f;
         character = GetComponent<GTAThirdPersonCharacter>();
         target_pos = Vector3.zero;
-        t1 = interval * UnityEngine.Random.value;
+        timer = interval * UnityEngine.Random.value;
         // Needs the CharParameters_Kostil instance to exist before Start runs.
         mainHero = CharParameters_Kostil.inst.gameObject.transform;
         InstantiateDefenders();
@@ -70,10 +70,10 @@ public class AIPresidentController : MonoBehaviour
             }
         }
 
-        t1 += Time.fixedDeltaTime;
-        if (t1 < interval)
+        timer += Time.fixedDeltaTime;
+        if (timer < interval)
             return;
-        t1 = 0;
+        timer = 0;
         if ((target_pos - transform.position).magnitude < 1)
         {
             target_pos = Vector3.zero;

@@ -63,12 +63,12 @@ public class CameraFollowChar : MonoBehaviour {
 
 
 		} else {
-			foreach (GTAThirdPersonUserControl rb in FindObjectsOfType<GTAThirdPersonUserControl>()) {
-				if (rb != null && rb.enabled) {
+			foreach (GTAThirdPersonUserControl userControl in FindObjectsOfType<GTAThirdPersonUserControl>()) {
+				if (userControl != null && userControl.enabled) {
 					// Index 1 skips the controller's own rigidbody (the first found, on the root)
 					// and takes the first child body; with only one body the old target is kept.
-					if (rb.transform.GetComponentsInChildren<Rigidbody> ().Length > 1) {
-						target = rb.transform.GetComponentsInChildren<Rigidbody> () [1];
+					if (userControl.transform.GetComponentsInChildren<Rigidbody> ().Length > 1) {
+						target = userControl.transform.GetComponentsInChildren<Rigidbody> () [1];
 					}
 					if (target) {
 						_rootTrans = target.transform.root;

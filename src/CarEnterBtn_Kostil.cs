@@ -83,9 +83,9 @@ public class CarEnterBtn_Kostil : MonoBehaviour {
 		// The character is searched for again whenever it is missing or inactive, and no switch
 		// happens on that frame.
 		if(_mainChar == null || _mainChar.gameObject.activeSelf == false) {
-			foreach(GTAThirdPersonUserControl rb in FindObjectsOfType<GTAThirdPersonUserControl>()) {
-				if(rb != null && rb.enabled && rb.GetComponent<GTAThirdPersonUserControl>()) {
-					_mainChar = rb.GetComponent<GTAThirdPersonCharacter>();
+			foreach(GTAThirdPersonUserControl userControl in FindObjectsOfType<GTAThirdPersonUserControl>()) {
+				if(userControl != null && userControl.enabled && userControl.GetComponent<GTAThirdPersonUserControl>()) {
+					_mainChar = userControl.GetComponent<GTAThirdPersonCharacter>();
 				}
 			}
 		} else {

@@ -8,7 +8,7 @@ public class EnemyPistol : MonoBehaviour
 	public Transform fire;
 	public Transform sparks;
 	public Transform blood;
-	private float t1;
+	private float timer;
 	private AudioSource aud;
 
 	private Animator antr;
@@ -28,12 +28,12 @@ public class EnemyPistol : MonoBehaviour
 		
 		// The timer keeps running while the weapon is off, so the first shot after switching on
 		// can come at once.
-		t1 += Time.deltaTime;
+		timer += Time.deltaTime;
 		if (!is_on) return;
 		
-		if (t1>intr)
+		if (timer>intr)
 		{
-			t1 = 0;
+			timer = 0;
 			aud.Stop();
 			aud.Play();
 			fire.gameObject.SetActive(true);

@@ -52,31 +52,31 @@ public class Inventory : MonoBehaviour
         // Only the player spends stored ammo; an AIChar always gets the full amount.
         if (GetComponent<AIChar>() == null)
         {
-            int num = 0;
+            int taken = 0;
             switch (weaponID)
             {
                 case Weapon.WeaponID.pistol:
                     // Hands out at most what is stored: need 30 with 12 stored gives 12, leaving
                     // 0.
-                    num = Mathf.Min(CharParameters_Kostil.inst.InventarPatronsPistol, amountNeeded);
-                    CharParameters_Kostil.inst.InventarPatronsPistol -= num;
-                    return num;
+                    taken = Mathf.Min(CharParameters_Kostil.inst.InventarPatronsPistol, amountNeeded);
+                    CharParameters_Kostil.inst.InventarPatronsPistol -= taken;
+                    return taken;
                 case Weapon.WeaponID.automatic:
-                    num = Mathf.Min(CharParameters_Kostil.inst.InventarPatronsVintovka, amountNeeded);
-                    CharParameters_Kostil.inst.InventarPatronsVintovka -= num;
-                    return num;
+                    taken = Mathf.Min(CharParameters_Kostil.inst.InventarPatronsVintovka, amountNeeded);
+                    CharParameters_Kostil.inst.InventarPatronsVintovka -= taken;
+                    return taken;
                 case Weapon.WeaponID.shotgun:
-                    num = Mathf.Min(CharParameters_Kostil.inst.InventarPatronsShotgun, amountNeeded);
-                    CharParameters_Kostil.inst.InventarPatronsShotgun -= num;
-                    return num;
+                    taken = Mathf.Min(CharParameters_Kostil.inst.InventarPatronsShotgun, amountNeeded);
+                    CharParameters_Kostil.inst.InventarPatronsShotgun -= taken;
+                    return taken;
                 case Weapon.WeaponID.rocketgun:
-                    num = Mathf.Min(CharParameters_Kostil.inst.InventarPatronsRockets, amountNeeded);
-                    CharParameters_Kostil.inst.InventarPatronsRockets -= num;
-                    return num;
+                    taken = Mathf.Min(CharParameters_Kostil.inst.InventarPatronsRockets, amountNeeded);
+                    CharParameters_Kostil.inst.InventarPatronsRockets -= taken;
+                    return taken;
 				case Weapon.WeaponID.molotov:
-                    num = Mathf.Min(CharParameters_Kostil.inst.InventarMolotov, amountNeeded);
-                    CharParameters_Kostil.inst.InventarMolotov -= num;
-                    return num;
+                    taken = Mathf.Min(CharParameters_Kostil.inst.InventarMolotov, amountNeeded);
+                    CharParameters_Kostil.inst.InventarMolotov -= taken;
+                    return taken;
             }
         }
         {

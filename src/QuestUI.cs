@@ -117,7 +117,7 @@ public class QuestUI : MonoBehaviour {
     
     void Update()
     {
-		CheckHiddingDine();
+		CheckHidingDone();
 
         if (enemyText.gameObject.activeSelf && _lastCurrentEnemes != GTAQuestSystem.curQuestEnemies)
         {
@@ -251,7 +251,7 @@ public class QuestUI : MonoBehaviour {
 		if(success)
 		{
 			// Only success shows the ending text.
-			_diableDone = false;
+			_disableDone = false;
 			ShowDoneText();
 		}
     }
@@ -282,7 +282,7 @@ public class QuestUI : MonoBehaviour {
 
         GTAQuestSystem.AcceptQuest();
 
-        _diableDone = false;
+        _disableDone = false;
         ShowBeginText();
     }
     
@@ -302,17 +302,17 @@ public class QuestUI : MonoBehaviour {
     private Coroutine showDoneText;
     private Coroutine showBeginText;
 
-    private bool _diableDone = false;
+    private bool _disableDone = false;
 
-    private void CheckHiddingDine()
+    private void CheckHidingDone()
     {
-        if(_diableDone)
+        if(_disableDone)
         {
             // Unscaled time, so the message still hides while the game is paused or slowed.
             _lastTimeHidding+=Time.unscaledDeltaTime;
             if (_lastTimeHidding >= _hideTime)
             {
-                _diableDone = false;
+                _disableDone = false;
                 doneText.gameObject.SetActive(false);
             }
         }
@@ -328,7 +328,7 @@ public class QuestUI : MonoBehaviour {
         // An empty text gives a hide time of 0, so the next Update hides the label.
         _hideTime = doneText.text.Length / _readingSpeed;
         _lastTimeHidding = 0;
-        _diableDone = true;
+        _disableDone = true;
     }
 
     void ShowBeginText()
@@ -337,7 +337,7 @@ public class QuestUI : MonoBehaviour {
         doneText.text = XLocalization.Get(GTAQuestSystem.curQuestBeginText);
         _hideTime = doneText.text.Length / _readingSpeed;
         _lastTimeHidding = 0;
-        _diableDone = true;
+        _disableDone = true;
     }
 
     string _endingText = string.Empty;

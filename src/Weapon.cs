@@ -56,7 +56,7 @@ public class Weapon : MonoBehaviour
 
 	protected IEnumerator shootingCoroutine;
 	private float nextTimeShoot;
-	private float strangth1;
+	private float attackStrength;
 
 	public virtual void Start ()
 	{
@@ -85,7 +85,7 @@ public class Weapon : MonoBehaviour
 					// until after t=12.
 					nextTimeShoot = Time.time + shootingFrequency;
 
-					SingleAttack (strangth1);
+					SingleAttack (attackStrength);
 				}
 			}
 		}
@@ -93,7 +93,7 @@ public class Weapon : MonoBehaviour
 
 	public virtual void StartAttack (float strength)
 	{
-		strangth1 = strength;
+		attackStrength = strength;
 		shooting = true;
 	}
 

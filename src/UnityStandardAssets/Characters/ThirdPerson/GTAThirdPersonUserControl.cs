@@ -13,7 +13,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson {
         private Vector3 m_Move;
         private bool m_Jump;
         private CharSitInCarController _charSitInCarController;
-        private float t1 = 0;
+        private float timer = 0;
         private float interval = 1f;
         private Vector3 last_pos = new Vector3();
 
@@ -91,11 +91,11 @@ namespace UnityStandardAssets.Characters.ThirdPerson {
         {
             UpdateAimTargetPos();
 
-            t1 += Time.deltaTime;
+            timer += Time.deltaTime;
 
-            if (t1 > interval)
+            if (timer > interval)
             {
-                t1 = 0;
+                timer = 0;
 
                 if (last_pos != Vector3.zero)
                 {
