@@ -19,7 +19,7 @@ public class AIChar : MonoBehaviour {
 
     private float new_target_dist = 25;
     const float pauseBetweenAtacke = 3;
-    float timeBetweenAtacke = 3;
+    float timeBetweenAtacke = pauseBetweenAtacke;
     bool attacking;
     public float stopDistance;
     public bool Fighting_mode_ai

@@ -19,14 +19,14 @@ public class CharSitInCarController : MonoBehaviour{
     }
 
 
-    UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter _thisCharacter;
+    GTAThirdPersonCharacter _thisCharacter;
 	Transform _pointToMove, _pointToSeat;
 	Rigidbody _carRigidbody;
 	/// <summary>
-	/// States: 0 walk to door, 1 slide into seat, 2 seated, 3 leaving, 4 out (component then
-	/// destroys itself).
+	/// States: walk to door, slide into seat, seated, leaving, out (component then destroys
+	/// itself).
 	/// </summary>
-	private int _curState;
+	private StateEnum _curState;
 
 	public enum StateEnum { GoingToCar, SitingDown, Siting, GettingOut, Out }
 	private float _lerpPosToSeat = 1;
@@ -36,7 +36,7 @@ public class CharSitInCarController : MonoBehaviour{
 
 	public StateEnum CurState
 	{
-		get { return (StateEnum)_curState; }
+		get { return _curState; }
 	}
 
 	public GTAVehicleAdapter Vehicle
@@ -45,7 +45,7 @@ public class CharSitInCarController : MonoBehaviour{
 	}
 
 	void Start () {
-		_thisCharacter = GetComponent<UnityStandardAssets.Characters.ThirdPerson.GTAThirdPersonCharacter>();
+		_thisCharacter = GetComponent<GTAThirdPersonCharacter>();
 	}
 
     void FixedUpdate () {
@@ -62,7 +62,7 @@ public class CharSitInCarController : MonoBehaviour{
 		SwitchCloth();
 		if (!CurrentCar.IsCharVisible)
 			SwitchRenders();
-		_curState = 3;
+		_curState = StateEnum.GettingOut;
 
 		_extreamMode = false;
 		_lerpPosToSeat = 3;
@@ -82,7 +82,7 @@ public class CharSitInCarController : MonoBehaviour{
 
 	 void Update()
 	{
-		if (_curState ==2)
+		if (_curState ==StateEnum.Siting)
 		{
 			// While seated the character is pinned to the seat every frame so it follows the
 			// moving car.
@@ -95,7 +95,7 @@ public class CharSitInCarController : MonoBehaviour{
 	{
 		if(CurrentCar!=null)
 		{
-			if (_curState == 0)
+			if (_curState == StateEnum.GoingToCar)
 			{
 				if (_pointToMove == null)
 				{
@@ -118,7 +118,7 @@ public class CharSitInCarController : MonoBehaviour{
 				}
 			}
 
-			if (_curState == 1)
+			if (_curState == StateEnum.SitingDown)
 			{
 				if (_pointToSeat == null)
 				{
@@ -151,7 +151,7 @@ public class CharSitInCarController : MonoBehaviour{
 					}
 					transform.position = _pointToSeat.position;
 					transform.rotation = _pointToSeat.rotation;
-					_curState = 2;
+					_curState = StateEnum.Siting;
 					SwitchCloth(false);
 					
 					if (!CurrentCar.IsCharVisible)
@@ -159,7 +159,7 @@ public class CharSitInCarController : MonoBehaviour{
 				}
 			}
 
-			if (_curState == 3)
+			if (_curState == StateEnum.GettingOut)
 			{
 				if (_pointToSeat == null)
 				{
@@ -178,7 +178,7 @@ public class CharSitInCarController : MonoBehaviour{
 				}
 				else
 				{
-					_curState = 4;
+					_curState = StateEnum.Out;
 					transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
 					_thisCharacter.SitInCar(null);
 					// Above 1 unit per second the character is pushed a unit sideways out of the
@@ -254,7 +254,7 @@ public class CharSitInCarController : MonoBehaviour{
 			if (transform.InverseTransformVector(point.forward).z > 0.8f)
 			{
 				moveDir = Vector3.zero;
-				_curState = 1;
+				_curState = StateEnum.SitingDown;
 				// Starting at 3 holds the pose for one second (at 2 per second) before the lerp
 				// toward the seat begins.
 				_lerpPosToSeat = 3;
