@@ -11,8 +11,8 @@ public class GTAQuestSystem : MonoBehaviour
 {
 	public static GTAQuestSystem inst;
 
-	public static event Action OnQuestAvaibaile;
-	public static event Action OnSubQuestAvaibaile;
+	public static event Action OnQuestAvailable;
+	public static event Action OnSubQuestAvailable;
 	public static event Action OnSubQuestHide;
 	public static event Action OnQuestStarted;
 	public static event Action<bool> OnQuestCompleted;
@@ -87,7 +87,7 @@ public class GTAQuestSystem : MonoBehaviour
 		curXPAd = quest.xpAward;
 		curQuestTime = quest.time;
 		curQuestEnemies = quest.enemies.Count;
-		Action offered = quest.subQuest ? OnSubQuestAvaibaile : OnQuestAvaibaile;
+		Action offered = quest.subQuest ? OnSubQuestAvailable : OnQuestAvailable;
 		if (offered != null)
 			offered();
 	}

@@ -131,8 +131,8 @@ public class MostSitInCarCarEscape : MonoBehaviour {
         if(stateInTheCar && persuit == false)
         {
             // Squared distance is compared with the squared radius, which avoids a square root.
-            var distnce = (needCar.position - targetPosition.position).sqrMagnitude;
-            if (distnce <= distnaceShowPersuitCar * distnaceShowPersuitCar)
+            var distance = (needCar.position - targetPosition.position).sqrMagnitude;
+            if (distance <= distnaceShowPersuitCar * distnaceShowPersuitCar)
             {
                 persuit = true;
                 carPersuit.SetActive(true);
@@ -140,9 +140,9 @@ public class MostSitInCarCarEscape : MonoBehaviour {
         }
         if (stateInTheCar)
         {
-            var distnce = (targetPosition.position - needCar.position).sqrMagnitude;
+            var distance = (targetPosition.position - needCar.position).sqrMagnitude;
             // The arrival radius is 2 units, which is 4 when squared.
-            if (distnce <= (2 * 2))
+            if (distance <= (2 * 2))
             {
                 FindObjectOfType<BaseQuest>().Completed(true);
             }
@@ -150,9 +150,9 @@ public class MostSitInCarCarEscape : MonoBehaviour {
 
         if (persuit)
         {
-            var distnce = (carPersuit.transform.position - needCar.position).sqrMagnitude;
+            var distance = (carPersuit.transform.position - needCar.position).sqrMagnitude;
             // 20 is compared with the squared distance, so the capture radius is about 4.47 units.
-            if (distnce <= 20)
+            if (distance <= 20)
             {
                 FindObjectOfType<BaseQuest>().Completed(false);
             }

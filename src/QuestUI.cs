@@ -44,8 +44,8 @@ public class QuestUI : MonoBehaviour {
 
         // Matched by the removals in OnDestroy, because static events would otherwise keep calling
         // a destroyed object.
-        GTAQuestSystem.OnQuestAvaibaile += OnQuestAvailable;
-        GTAQuestSystem.OnSubQuestAvaibaile += OnSubQuestAvailable;
+        GTAQuestSystem.OnQuestAvailable += OnQuestAvailable;
+        GTAQuestSystem.OnSubQuestAvailable += OnSubQuestAvailable;
         GTAQuestSystem.OnSubQuestHide += OnSubQuestHide;
         GTAQuestSystem.OnQuestStarted += OnQuestStarted;
 		GTAQuestSystem.OnQuestCompleted += OnQuestCompleted;
@@ -64,8 +64,8 @@ public class QuestUI : MonoBehaviour {
 
     void OnDestroy()
     {
-        GTAQuestSystem.OnQuestAvaibaile -= OnQuestAvailable;
-        GTAQuestSystem.OnSubQuestAvaibaile -= OnSubQuestAvailable;
+        GTAQuestSystem.OnQuestAvailable -= OnQuestAvailable;
+        GTAQuestSystem.OnSubQuestAvailable -= OnSubQuestAvailable;
         GTAQuestSystem.OnSubQuestHide -= OnSubQuestHide;
         GTAQuestSystem.OnQuestStarted -= OnQuestStarted;
         GTAQuestSystem.OnQuestCompleted -= OnQuestCompleted;
