@@ -10,6 +10,9 @@ public class FractionMap : ScriptableObject
 	// Flat, row by row, because Unity serializes no two-dimensional array.
 	public int[] fractions;
 
+	// The fraction count, one row and one column per enum member.
+	private static readonly int maxFraction = System.Enum.GetNames(typeof(NPCFraction)).Length;
+
     private FractionMap() { }
 
 	public static FractionMap Instance
@@ -21,8 +24,6 @@ public class FractionMap : ScriptableObject
 
             if (instance == null)
                 instance = FractionMap.CreateInstance<FractionMap>();
-
-			int maxFraction = System.Enum.GetNames(typeof(NPCFraction)).Length;
 
 			// The table is resized to the enum's member count, e.g. 3 fractions give a 3x3 table;
 			// resizing discards all stored relations.
@@ -39,11 +40,11 @@ public class FractionMap : ScriptableObject
 
 	public int GetRelation(NPCFraction a, NPCFraction b)
 	{
-		return fractions[(int)a * System.Enum.GetNames(typeof(NPCFraction)).Length + (int)b];
+		return fractions[(int)a * maxFraction + (int)b];
 	}
 
 	public void SetRelation(NPCFraction a, NPCFraction b, int relation)
 	{
-		fractions[(int)a * System.Enum.GetNames(typeof(NPCFraction)).Length + (int)b] = relation;
+		fractions[(int)a * maxFraction + (int)b] = relation;
 	}
 }
